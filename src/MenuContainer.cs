@@ -1,0 +1,17 @@
+using UnityEngine;
+using SocialPlatforms;
+using UnityEngine.UI;
+
+/// <summary>
+/// Initialises every UIMenu below it. GetComponentsInChildren skips inactive objects, so menus must
+/// be active at load; their OnInit then hides them.
+/// </summary>
+public class MenuContainer : MonoBehaviour
+{
+  void Awake()
+  {
+    var menus = GetComponentsInChildren<UIMenu>();
+    foreach (var i in menus)
+      i.Init();
+  }
+}

@@ -93,7 +93,7 @@ public class OptionsMenu : UIMenu
       {
         touchToggle.isOn = tiltToggle.isOn ? false : true;
       }
-      Shared.options.controlsType = tiltToggle.isOn ? 0 : 1;
+      Shared.options.controlsType = tiltToggle.isOn ? 1 : 0;
       Shared.SaveOptions();
     }
   }

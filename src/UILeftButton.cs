@@ -1,0 +1,9 @@
+public class UILeftButton : UIArrowButton
+{
+	public static UILeftButton I;
+
+	void Awake()
+	{
+		I = this;
+	}
+}

@@ -1,0 +1,9 @@
+public class UIRightButton : UIArrowButton
+{
+	public static UIRightButton I;
+
+	void Awake()
+	{
+		I = this;
+	}
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Test switch: while active, coins and score count ten times over.
+/// </summary>
+public static class X100Mode
+{
+	public static bool active = false;
+}

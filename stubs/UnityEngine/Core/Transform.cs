@@ -1,0 +1,104 @@
+// Plain stand-in for the Unity engine: Transform (parent chain math) and RectTransform.
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Transform : Component, IEnumerable
+    {
+        internal Transform par;
+        internal readonly List<Transform> children = new List<Transform>();
+        public Vector3 localPosition;
+        public Quaternion localRotation = Quaternion.identity;
+        public Vector3 localScale = Vector3.one;
+
+        public Transform parent { get => par; set => SetParent(value, true); }
+        public Transform root { get { var t = this; while (t.par != null) t = t.par; return t; } }
+        public IEnumerator GetEnumerator() => new List<Transform>(children).GetEnumerator();
+        public Transform Find(string n) { foreach (var c in children) if (c.name == n) return c; return null; }
+
+        public Vector3 position
+        {
+            get => par == null ? localPosition : par.TransformPoint(localPosition);
+            set => localPosition = par == null ? value : par.InverseTransformPoint(value);
+        }
+        public Quaternion rotation
+        {
+            get => par == null ? localRotation : par.rotation * localRotation;
+            set => localRotation = par == null ? value : Quaternion.Inverse(par.rotation) * value;
+        }
+        public Vector3 lossyScale => par == null ? localScale : Vector3.Scale(par.lossyScale, localScale);
+
+        public Vector3 TransformPoint(Vector3 p)
+        {
+            p = localPosition + localRotation * Vector3.Scale(localScale, p);
+            return par == null ? p : par.TransformPoint(p);
+        }
+        public Vector3 InverseTransformPoint(Vector3 p)
+        {
+            if (par != null) p = par.InverseTransformPoint(p);
+            p = Quaternion.Inverse(localRotation) * (p - localPosition);
+            return new Vector3(Div(p.x, localScale.x), Div(p.y, localScale.y), Div(p.z, localScale.z));
+        }
+        public Vector3 TransformVector(Vector3 v) => TransformPoint(v) - TransformPoint(Vector3.zero);
+        static float Div(float a, float b) => b == 0 ? 0 : a / b;
+
+        public void SetParent(Transform p) => SetParent(p, true);
+        public void SetParent(Transform p, bool worldPositionStays)
+        {
+            for (var t = p; t != null; t = t.par) if (t == this) return;
+            Vector3 pos = position, sc = lossyScale; Quaternion rot = rotation;
+            par?.children.Remove(this);
+            par = p;
+            p?.children.Add(this);
+            if (worldPositionStays)
+            {
+                position = pos; rotation = rot;
+                var ps = p == null ? Vector3.one : p.lossyScale;
+                localScale = new Vector3(Div(sc.x, ps.x), Div(sc.y, ps.y), Div(sc.z, ps.z));
+            }
+            EngineHost.Refresh(gameObject);
+        }
+
+        /// <summary>Turns by angle degrees about an axis in local space.</summary>
+        public void Rotate(Vector3 axis, float angle) => localRotation = localRotation * Quaternion.AngleAxis(angle, axis);
+        /// <summary>Points forward (z) at the target, up towards world up.</summary>
+        public void LookAt(Vector3 target)
+        {
+            var d = target - position;
+            if (d.sqrMagnitude > 1e-10f) rotation = Quaternion.LookRotation(d, Vector3.up);
+        }
+    }
+
+    /// <summary>Every GameObject's transform. Anchors are in the parent's rect; the default centre anchors and
+    /// pivot make anchoredPosition equal localPosition's x and y.</summary>
+    public class RectTransform : Transform
+    {
+        public Vector2 anchorMin = new Vector2(0.5f, 0.5f), anchorMax = new Vector2(0.5f, 0.5f), pivot = new Vector2(0.5f, 0.5f);
+        public Vector2 sizeDelta = new Vector2(100, 100);
+
+        Vector2 ParentSize => par is RectTransform p ? p.rect.size : Vector2.zero;
+        Vector2 RefPoint
+        {
+            get
+            {
+                if (!(par is RectTransform p)) return Vector2.zero;
+                Vector2 s = p.rect.size, a = anchorMin + Vector2.Scale(anchorMax - anchorMin, pivot);
+                return Vector2.Scale(a - p.pivot, s);
+            }
+        }
+        public Vector2 anchoredPosition
+        {
+            get => (Vector2)localPosition - RefPoint;
+            set { var r = RefPoint; localPosition = new Vector3(value.x + r.x, value.y + r.y, localPosition.z); }
+        }
+        public Rect rect
+        {
+            get
+            {
+                Vector2 s = sizeDelta + Vector2.Scale(anchorMax - anchorMin, ParentSize);
+                return new Rect(-pivot.x * s.x, -pivot.y * s.y, s.x, s.y);
+            }
+        }
+    }
+}

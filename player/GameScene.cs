@@ -104,26 +104,33 @@ public static class GameScene
         B.Add<CoinIcon>("CoinIcon", top.transform);
         B.Add<Image>("LevelHeaderPanel", ui).gameObject.AddComponent<LevelHeaderPanel>();
         ufo.alertUIContainer = Txt("UFOAlert", ui, "U F O  A L E R T").gameObject;
+        ufo.alertUIContainer.AddComponent<UIInitDisabled>();
         net.lostConnectionMessage = Txt("LostConnection", ui, "CONNECTION LOST").gameObject;
         net.lostConnectionMessage.SetActive(false);
 
-        duel.networkingBegin = B.Add<CanvasGroup>("NetworkingBegin", ui);
-        duel.waitingText = Txt("Waiting", duel.networkingBegin.transform, "WAITING FOR OPPONENT");
-        duel.myWinsGroup = B.Add<CanvasGroup>("MyWins", ui);
+        // the duel screen (a plain window, so it shows on the screen while the duel starts)
+        duel.networkingBegin = B.Add<CanvasGroup>("DuelScreen", ui);
+        duel.networkingBegin.gameObject.AddComponent<UIInitDisabled>();
+        var ds = duel.networkingBegin.transform;
+        duel.waitingText = Txt("Waiting", ds, "WAITING FOR OPPONENT");
+        duel.myWinsGroup = B.Add<CanvasGroup>("MyWins", ds);
         duel.myWins = Txt("Text", duel.myWinsGroup.transform, "");
-        duel.oppWinsGroup = B.Add<CanvasGroup>("OppWins", ui);
+        duel.oppWinsGroup = B.Add<CanvasGroup>("OppWins", ds);
         duel.oppWins = Txt("Text", duel.oppWinsGroup.transform, "");
 
         // steering: arrow buttons at the bottom corners, swipe over the whole screen
         Arrow(B.Add<Image>("UILeftButton", ui).gameObject.AddComponent<UILeftButton>(), 180);
         Arrow(B.Add<Image>("UIRightButton", ui).gameObject.AddComponent<UIRightButton>(), 900);
-        B.Add<Touchable>("SwipeControls", ui).gameObject.AddComponent<SwipeControls>();
+        var swipe = B.Add<Touchable>("SwipeControls", ui);
+        swipe.rectTransform.sizeDelta = Vector2.zero;
+        swipe.gameObject.AddComponent<SwipeControls>();
 
-        var video = B.Add<InGameVideoButton>("InGameVideo", ui);
+        var video = B.Add<InGameVideoButton>("InGameVideo", top.transform);
         video.button = Btn("InGameVideoButton", video.transform);
         B.OnClick(video.button, video.OnClick);
 
-        Win<FingerHelp>("FingerHelp", ui);
+        var finger = Win<FingerHelp>("FingerHelp", ui);
+        finger.fingerContainer = Txt("Finger", finger.transform, "TAP THE UFO").gameObject;
 
         var ctl = Win<UIControlsTutorial>("UIControlsTutorial", ui);
         ctl.element = ctl.GetComponent<UIElement>();
@@ -171,9 +178,13 @@ public static class GameScene
         over.scoreText = Txt("Score", over.offlineRoot.transform, "");
         Txt("BestLabel", over.offlineRoot.transform, "B E S T");
         over.bestScoreText = Txt("Best", over.offlineRoot.transform, "");
-        over.star1 = Anim("Star1", over.offlineRoot.transform);
-        over.star2 = Anim("Star2", over.offlineRoot.transform);
-        over.star3 = Anim("Star3", over.offlineRoot.transform);
+        // the stars: shown (active) when reached, each a toggle that is on
+        for (int i = 1; i <= 3; i++)
+        {
+            var star = Anim("Star" + i, over.offlineRoot.transform);
+            star.gameObject.AddComponent<Toggle>().isOn = true;
+            typeof(GameOverWindow).GetField("star" + i).SetValue(over, star);
+        }
         over.onlineRoot = B.Obj("Online", ow);
         over.winnerRoot = Txt("Winner", over.onlineRoot.transform, "Y O U  W I N").gameObject;
         over.onlineReward = Txt("Reward", over.winnerRoot.transform, "");
@@ -189,6 +200,9 @@ public static class GameScene
         over.particlesPrefab = parts.gameObject;
         B.OnClick(Btn("ReplayButton", ow), over.OnReplayClick);
         B.OnClick(Btn("GameOverMenuButton", ow), over.OnNextClick);
+        // the debug test of the game over window needs this scene's game
+        var tests = B.Add<UITests>("UITests", ui);
+        B.OnClick(Btn("TestGameOver", tests.transform), tests.GameOverWindowTest);
 
         var vr = Win<VideoRewardWindow>("VideoRewardWindow", ui);
         vr.backgroundTint = Anim("Tint", vr.transform);

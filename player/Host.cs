@@ -9,26 +9,22 @@ using UnityEngine.UI;
 /// <summary>The host's part: boots the game and runs typed commands (DESIGN.md "The start").</summary>
 public static class Host
 {
-    static bool registered;
     static Vector2 pointer;
     static List<EventTrigger> pressed = new List<EventTrigger>();
 
-    /// <summary>Registers assets and scenes once, starts afresh and loads the first scene.</summary>
+    /// <summary>Starts afresh (Reset destroys the asset prefabs too, so assets are registered again),
+    /// registers the scenes and loads the first one.</summary>
     public static void Boot(string prefsPath = null, string tableDir = null, string scene = "Loading")
     {
-        if (!registered)
-        {
-            registered = true;
-            Assets.Register();
-            EngineHost.RegisterScene("Loading", LoadingScene.Build);
-            EngineHost.RegisterScene("Menu", MenuScene.Build);
-            EngineHost.RegisterScene("Game", GameScene.Build);
-            EngineHost.RegisterScene("Photon", PhotonScene.Build);
-        }
         EngineHost.PrefsPath = prefsPath;
+        EngineHost.Reset();
         EngineHost.InternetReachable = true;
         EngineHost.Acceleration = Vector3.zero;
-        EngineHost.Reset();
+        Assets.Register();
+        EngineHost.RegisterScene("Loading", LoadingScene.Build);
+        EngineHost.RegisterScene("Menu", MenuScene.Build);
+        EngineHost.RegisterScene("Game", GameScene.Build);
+        EngineHost.RegisterScene("Photon", PhotonScene.Build);
         CloudConnectorCore.folder = tableDir;
         // a fresh run: the game's statics as the app starts
         Loading.firstPass = true;
@@ -79,11 +75,13 @@ public static class Host
         {
             Console.WriteLine("bad command: " + command);
         }
-        catch (Exception e)
-        {
-            // a handler's exception is logged and play goes on, as the engine does
-            Console.WriteLine(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace);
-        }
+    }
+
+    // A handler's exception is logged and play goes on, as the engine does.
+    static void Safe(Action a)
+    {
+        try { a(); }
+        catch (Exception e) { Console.WriteLine(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace); }
     }
 
     static void Key(string name, bool held)
@@ -91,14 +89,15 @@ public static class Host
         EngineHost.SetKey((KeyCode)Enum.Parse(typeof(KeyCode), name, true), held);
     }
 
-    /// <summary>The n-th active object named name: a Button's click or a Toggle's flip, as a tap does.</summary>
+    /// <summary>The n-th active object named name (cards off the carousel's view don't count): a
+    /// Button's click or a Toggle's flip, as a tap does.</summary>
     static void Click(string name, int n)
     {
-        var go = EngineHost.Live().Where(g => g.activeInHierarchy && g.name == name).Skip(n - 1).FirstOrDefault();
+        var go = EngineHost.Live().Where(g => g.activeInHierarchy && g.name == name && CurrentCard(g.transform)).Skip(n - 1).FirstOrDefault();
         var b = go == null ? null : go.GetComponent<Button>();
         var t = go == null ? null : go.GetComponent<Toggle>();
-        if (b != null && b.enabled && b.interactable) b.onClick.Invoke();
-        else if (t != null && t.enabled && t.interactable) t.isOn = !t.isOn;
+        if (b != null && b.enabled && b.interactable) Safe(b.onClick.Invoke);
+        else if (t != null && t.enabled && t.interactable) Safe(() => t.isOn = !t.isOn);
         else Console.WriteLine(go == null ? "nothing to click: " + name : name + " does not take a click");
     }
 
@@ -136,16 +135,15 @@ public static class Host
         if (pressed.Count == 0)
         {
             pressed = Under(p);
-            foreach (var e in pressed) e.OnPointerDown(Ev(Vector2.zero));
-            foreach (var e in pressed) e.OnBeginDrag(Ev(Vector2.zero));
+            foreach (var e in pressed) Safe(() => { e.OnPointerDown(Ev(Vector2.zero)); e.OnBeginDrag(Ev(Vector2.zero)); });
         }
-        else foreach (var e in pressed) if (e) e.OnDrag(Ev(delta));
+        else foreach (var e in pressed) if (e) Safe(() => e.OnDrag(Ev(delta)));
     }
 
     static void Untouch()
     {
         EngineHost.SetPointer(pointer, false);
-        foreach (var e in pressed) if (e) { e.OnPointerUp(Ev(Vector2.zero)); e.OnEndDrag(Ev(Vector2.zero)); }
+        foreach (var e in pressed) if (e) Safe(() => { e.OnPointerUp(Ev(Vector2.zero)); e.OnEndDrag(Ev(Vector2.zero)); });
         pressed.Clear();
     }
 
@@ -169,7 +167,7 @@ public static class Host
         Console.WriteLine("--- screen: " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
         foreach (var w in EngineHost.Live().SelectMany(g => g.GetComponents<UIInitDisabled>()).ToList())
         {
-            if (!w.gameObject.activeInHierarchy || w is PanelFlash) continue;
+            if (!w.gameObject.activeInHierarchy || w is PanelFlash || SlidOut(w)) continue;
             var parts = new List<string>();
             foreach (var c in w.GetComponentsInChildren<Component>())
             {
@@ -180,8 +178,15 @@ public static class Host
                 if (b != null && b.gameObject != w.gameObject)
                     parts.Add((b is Toggle ? (((Toggle)b).isOn ? "[x " : "[ ") : "[") + b.name + (b.interactable ? "]" : " (off)]"));
             }
-            Console.WriteLine(w.GetType().Name + ": " + string.Join(" ", parts));
+            if (parts.Count > 0) Console.WriteLine(w.GetType().Name + ": " + string.Join(" ", parts));
         }
+    }
+
+    // A window whose own UIElement has faded out (the upper panel slid away) is not seen.
+    static bool SlidOut(Component w)
+    {
+        var e = w.GetComponent<UIElement>();
+        return e != null && !e.isAnimating && (bool)typeof(UIElement).GetField("fadeOutMode", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(e);
     }
 
     // The nearest shown menu or window above t.

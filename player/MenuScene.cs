@@ -110,7 +110,7 @@ public static class MenuScene
         ui._data = Assets.UIData;
         ui.gameObject.AddComponent<UIMenuController>();
         Add<GameAchievements>("GameAchievements", root).achivements = Assets.UIData.achivements;
-        Add<Shop>("Shop", root);
+        Add<Shop>("Store", root);
         var sim = Add<ShipsInMenu>("ShipsInMenu", root);
         sim.buffers = new RenderTexture[Assets.UIData.ships.Length];
         for (int i = 0; i < sim.buffers.Length; i++) sim.buffers[i] = new RenderTexture(256, 256, 0);
@@ -141,8 +141,14 @@ public static class MenuScene
         Slider(om, "ONLINE", PlanetCard());
         om.winsPanel = El("Wins", om.transform);
         om.winsText = Txt("WinsText", om.winsPanel.transform);
-        Slider(Add<ShipsMenu>("ShipsMenu", root), "SHIPS", ShipCard());
-        Slider(Add<ShopMenu>("ShopMenu", root), "SHOP", ShopCard());
+        var shm = Add<ShipsMenu>("ShipsMenu", root);
+        Slider(shm, "SHIPS", ShipCard());
+        // the ships menu opens from the planet carousels
+        Btn("Ships", pm.transform, () => shm.Show());
+        Btn("Ships", om.transform, () => shm.Show());
+        var sm = Add<ShopMenu>("ShopMenu", root);
+        Slider(sm, "SHOP", ShopCard());
+        sm.gameObject.SetActive(false); // saved hidden: its OnInit does not hide it
 
         // achievements
         var am = Add<AchivementsMenu>("AchivementsMenu", root);
@@ -207,7 +213,6 @@ public static class MenuScene
             ("Close", d => d.OnCloseClick()));
         var ut = With<UITests>(dp);
         var dw = dp.transform.Find("Window");
-        Btn("TestGameOver", dw, () => ut.GameOverWindowTest());
         Btn("TestAchPopup", dw, () => ut.AchPopupTest());
         Btn("TestLoading", dw, () => ut.LoadingTest());
         Btn("TestLike", dw, () => ut.LikeTest());
@@ -222,6 +227,7 @@ public static class MenuScene
         var hs = menu.gameObject.AddComponent<HorizontalSlider>();
         menu.gameObject.AddComponent<UIHSEventTrigger>();
         menu.gameObject.AddComponent<DragRelay>();
+        ((RectTransform)t).sizeDelta = Vector2.zero; // takes drags over the whole screen
         hs.labelText = Txt("Label", t, label);
         hs.label = With<UIElement>(hs.labelText);
         hs.backButton = Back(t);

@@ -15,16 +15,20 @@ public class Loading : MonoBehaviour
 
 	IEnumerator Start()
 	{
+		// The saves are read first, so the menus show the saved options as they open.
+		Shared.Load();
 		// GoogleData.Read gives up after about 3 seconds, leaving the constants as they are.
 		yield return GoogleData.I.Read();
 		Load("Menu");
 	}
 
 	/// <summary>
-	/// The game scene plays the world's music, every other scene the menu music.
+	/// The game scene plays the world's music, every other scene the menu music. Time runs again,
+	/// as a paused game may be left for the menu.
 	/// </summary>
 	public static void Load(string scene)
 	{
+		Time.timeScale = 1;
 		if (scene == "Game")
 			Music.PlayGame();
 		else

@@ -103,7 +103,8 @@ namespace UnityEngine
             return null;
         }
         public T[] GetComponents<T>() { var l = new List<T>(); foreach (var c in comps) if (!c.dead && c is T x) l.Add(x); return l.ToArray(); }
-        public T GetComponentInChildren<T>(bool includeInactive = false) { var a = GetComponentsInChildren<T>(includeInactive); return a.Length > 0 ? a[0] : default; }
+        // the object's own component counts even while it is inactive; children only when active
+        public T GetComponentInChildren<T>(bool includeInactive = false) { var s = GetComponent<T>(); if (s != null) return s; var a = GetComponentsInChildren<T>(includeInactive); return a.Length > 0 ? a[0] : default; }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             var l = new List<T>();

@@ -3,6 +3,9 @@ using UnityEngine;
 
 public class GoogleAnalyticsV4 : MonoBehaviour
 {
+    // made once a run (GoogleAnalytics.Init), it stays across scenes
+    void Awake() => DontDestroyOnLoad(gameObject);
+
     public void LogScreen(string title) => Debug.Log("Analytics: screen " + title);
     public void LogEvent(string category, string action, string label, long value) =>
         Debug.Log("Analytics: event " + category + " / " + action + " / " + label + " / " + value);

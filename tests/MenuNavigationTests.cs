@@ -1,0 +1,43 @@
+using Xunit;
+
+/// <summary>Jobs 1, 2, 7 (menu history): Escape and back buttons return through the menus to the root, where Escape asks to quit.</summary>
+public class MenuNavigationTests
+{
+	[Fact]
+	public void BackReturnsThroughHistoryToRootWhereEscapeAsksToQuit()
+	{
+		using (var p = Play.AtMenu()) {
+			var s = p.Do("click Planets", "wait 2", "click Ships", "wait 2", "key Escape", "wait 2", "screen");
+			Assert.Contains("PlanetsMenu", s);
+			Assert.DoesNotContain("ShipsMenu", s);
+			Assert.DoesNotContain("QuitWindow", s);
+			s = p.Do("click Back", "wait 2", "screen");
+			Assert.Contains("MainMenu", s);
+			Assert.DoesNotContain("PlanetsMenu", s);
+			Assert.Contains("QuitWindow", p.Do("key Escape", "wait 1", "screen"));
+		}
+	}
+
+	[Fact]
+	public void EscapeDuringATransitionIsIgnored()
+	{
+		using (var p = Play.AtMenu()) {
+			var s = p.Do("click Planets", "wait 2", "click Ships", "wait 2", "key Escape", "key Escape", "wait 2", "screen");
+			Assert.Contains("PlanetsMenu", s);
+			Assert.DoesNotContain("MainMenu", s);
+		}
+	}
+
+	[Fact]
+	public void AfterAGameThePlanetsMenuBacksToTheMainMenu()
+	{
+		using (var p = Play.AtMenu()) {
+			p.Do("click Planets", "wait 2", "click Play", "wait 3", "key Escape", "wait 1", "click PauseMenuButton", "wait 5");
+			Assert.Contains("PlanetsMenu", p.Screen());
+			var s = p.Do("key Escape", "wait 2", "screen");
+			Assert.Contains("MainMenu", s);
+			Assert.DoesNotContain("QuitWindow", s);
+			Assert.Contains("QuitWindow", p.Do("key Escape", "wait 1", "screen"));
+		}
+	}
+}

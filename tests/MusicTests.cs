@@ -1,0 +1,33 @@
+using System;
+using Xunit;
+
+/// <summary>Job 13: menu music in the menu, the world's music in a game, faded on change; the music option mutes it.</summary>
+public class MusicTests
+{
+	[Fact]
+	public void MenuMusicThenWorldMusicFadedAndTheOptionMutes()
+	{
+		using (var p = Play.AtMenu()) {
+			var src = Music.I.source;
+			Assert.Equal("Menu", src.clip.name);
+			Assert.True(src.isPlaying);
+			Assert.Equal(0.7f, src.volume, 2);
+
+			p.Do("click Options", "wait 2", "click Music", "wait 1.5");
+			Assert.Equal(0f, src.volume, 2);
+			p.Do("click Music", "wait 1.5");
+			Assert.Equal(0.7f, src.volume, 2);
+
+			p.Do("click Back", "wait 2", "click Planets", "wait 2", "click Play");
+			float min = 1;
+			for (int i = 0; i < 30; i++) {
+				p.Do("wait 0.1");
+				min = Math.Min(min, src.volume);
+			}
+			Assert.True(min < 0.1f);
+			Assert.Equal("World0", src.clip.name);
+			Assert.True(src.isPlaying);
+			Assert.Equal(0.7f, src.volume, 2);
+		}
+	}
+}

@@ -16,6 +16,8 @@ public sealed class Play : IDisposable
 	readonly string dir = Path.Combine(Path.GetTempPath(), "play-" + Guid.NewGuid().ToString("N"));
 	public readonly string prefs;
 	public readonly string table;
+	/// <summary>Set by a test whose scene's own code is known to throw.</summary>
+	public bool exceptionsAllowed;
 
 	/// <summary>Starts the game at the scene, with saves given as the prefs file's JSON if any.</summary>
 	public Play(string scene = "Loading", string prefsJson = null, string tableJson = null)
@@ -66,5 +68,7 @@ public sealed class Play : IDisposable
 	{
 		Console.SetOut(console);
 		Directory.Delete(dir, true);
+		// a script's exception is logged and play goes on: it fails the test all the same
+		if (!exceptionsAllowed) Assert.DoesNotContain("Exception:", output.ToString());
 	}
 }

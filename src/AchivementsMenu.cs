@@ -1,6 +1,9 @@
+using UnityEngine;
+using Prime31;
+using UnityEngine.UI;
+using System;
 using System.Collections;
 using System.Collections.Generic;
-using UnityEngine;
 
 /// <summary>
 /// Achievements menu: one UIAchItem per entry of UI.data.achivements, cloned from sourceItem.
@@ -10,27 +13,44 @@ public class AchivementsMenu : UIMenu {
     public static AchivementsMenu I;
     public GameObject sourceItem;
     public UIElement backButton;
+    [NonSerialized]
+    public UIElement upperPanel;
+    public Action OnBackClickCallback;
     List<UIAchItem> items = new List<UIAchItem>();
 
     public override void OnInit()
     {
         I = this;
+
         gameObject.SetActive(false);
     }
 
     public override void Create()
     {
-        foreach (var x in UI.data.achivements)
-        {
+	    // create
+	    foreach (var x in UI.data.achivements)
+	    {
             GameObject go = Util.Clone(sourceItem);
             go.SetActive(true);
-            UIAchItem ach = go.GetComponent<UIAchItem>();
-            ach.Init(x);
-            items.Add(ach);
-        }
+		    UIAchItem ach = go.GetComponent<UIAchItem>();
+		    ach.Init(x);
+		    items.Add(ach);
+	    }
 
-        Util.Destroy(sourceItem);
+	    Util.Destroy(sourceItem);
+	}
+
+    public void Close()
+    {
+        Util.Destroy(gameObject);
+        // Assumes upperPanel was assigned from code; it is not serialized, so a null value throws
+        // here.
+        Util.Destroy(upperPanel.gameObject);
     }
+	
+	void Update () {
+	
+	}
 
     public override void BeginFadeIn()
     {

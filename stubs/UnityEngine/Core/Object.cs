@@ -70,7 +70,6 @@ namespace UnityEngine
         public GameObject gameObject => this;
         public bool activeSelf => self;
         public bool activeInHierarchy => self && !dead && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-        public bool CompareTag(string t) => tag == t;
         internal bool IsAsset => transform.root.gameObject.asset;
 
         public void SetActive(bool value)
@@ -131,7 +130,6 @@ namespace UnityEngine
         public Transform transform => gameObject.transform;
         public override string name { get => gameObject.name; set => gameObject.name = value; }
         public string tag { get => gameObject.tag; set => gameObject.tag = value; }
-        public bool CompareTag(string t) => gameObject.tag == t;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public Component GetComponent(Type t) => gameObject.GetComponent(t);
         public T[] GetComponents<T>() => gameObject.GetComponents<T>();
@@ -178,7 +176,6 @@ namespace UnityEngine
     {
         public Coroutine StartCoroutine(IEnumerator routine) => Coroutine.Start(this, routine);
         public void StopCoroutine(Coroutine routine) { routine?.Stop(); }
-        public void StopAllCoroutines() => Coroutine.StopAll(this);
         public static void print(object message) => Debug.Log(message);
     }
 }

@@ -13,12 +13,11 @@ namespace UnityEngine
         internal static readonly List<Rigidbody2D> all = new List<Rigidbody2D>();
         public Vector2 velocity;
         public bool isKinematic;
-        public float mass = 1;
         public RigidbodySleepMode2D sleepMode = RigidbodySleepMode2D.StartAwake;
         public RigidbodyInterpolation2D interpolation;
         public Rigidbody2D() { all.Add(this); }
         /// <summary>A force over one default physics step (0.02 s); kinematic bodies ignore it.</summary>
-        public void AddForce(Vector2 force) { if (!isKinematic) velocity += force * (0.02f / mass); }
+        public void AddForce(Vector2 force) { if (!isKinematic) velocity += force * 0.02f; }
     }
 
     public class Collider2D : Behaviour
@@ -72,7 +71,6 @@ namespace UnityEngine
         static readonly HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
 
         public static void IgnoreLayerCollision(int a, int b, bool ignoreIt = true) { ignore[a, b] = ignore[b, a] = ignoreIt; }
-        public static bool GetIgnoreLayerCollision(int a, int b) => ignore[a, b];
 
         internal static void Reset() { Array.Clear(ignore); touching.Clear(); Rigidbody2D.all.Clear(); }
 

@@ -75,7 +75,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Write("", message, LogType.Log);
-        public static void LogWarning(object message) => Write("Warning: ", message, LogType.Warning);
         public static void LogError(object message) => Write("Error: ", message, LogType.Error);
         static void Write(string prefix, object m, LogType t) { Console.WriteLine(prefix + m); Application.Log(m + "", t); }
     }

@@ -19,13 +19,12 @@ namespace UnityEngine
 
     public class Sprite : Object { }
 
-    /// <summary>Global shader values are kept and can be read back.</summary>
+    /// <summary>Global shader values are kept.</summary>
     public class Shader : Object
     {
         static readonly Dictionary<string, object> globals = new Dictionary<string, object>();
         public static void SetGlobalFloat(string name, float value) { globals[name] = value; }
         public static void SetGlobalVector(string name, Vector4 value) { globals[name] = value; }
-        public static float GetGlobalFloat(string name) => globals.TryGetValue(name, out var v) && v is float f ? f : 0f;
     }
 
     public class Material : Object
@@ -37,7 +36,6 @@ namespace UnityEngine
         public Material(Shader shader) { this.shader = shader; }
         public bool SetPass(int pass) => true;
         public void SetFloat(string name, float value) { values[name] = value; }
-        public float GetFloat(string name) => values.TryGetValue(name, out var v) && v is float f ? f : 0f;
         public void SetVector(string name, Vector4 value) { values[name] = value; }
     }
 

@@ -24,18 +24,18 @@ public static class Assets
         var block = Obstacle("Block", 1, 1);
         var b = block.prefab.AddComponent<Obstacle>();
         b.data = block;
-        b.visualSprite = Child<SpriteRenderer>("Visual", block.prefab);
+        b.visualSprite = Build.Add<SpriteRenderer>("Visual", block.prefab.transform);
         GameScene.Box(block.prefab, 1, 1, true);
 
         // the warp-5 block: a wall with a gap in the middle, each half a contact trigger
         var warp5 = Obstacle("Warp5Block", 1.6f, 1);
         var w = warp5.prefab.AddComponent<ObstacleWarp5>();
         w.data = warp5;
-        w.visualSprite = Child<SpriteRenderer>("Visual", warp5.prefab);
-        w.visualSpriteLeft = Child<SpriteRenderer>("VisualLeft", warp5.prefab);
+        w.visualSprite = Build.Add<SpriteRenderer>("Visual", warp5.prefab.transform);
+        w.visualSpriteLeft = Build.Add<SpriteRenderer>("VisualLeft", warp5.prefab.transform);
         foreach (var side in new[] { -1, 1 })
         {
-            var half = Child<ObstacleContactTrigger>(side < 0 ? "Left" : "Right", warp5.prefab);
+            var half = Build.Add<ObstacleContactTrigger>(side < 0 ? "Left" : "Right", warp5.prefab.transform);
             half.parent = w;
             half.gameObject.layer = GameScene.ObstacleLayer;
             half.transform.localPosition = new Vector3(side * 3.8f, 0, 0);
@@ -45,14 +45,14 @@ public static class Assets
 
         var explosive = Obstacle("Explosive", 3, 4);
         var e = explosive.prefab.AddComponent<ExplosiveObstacle>();
-        e.visualSprite = Child<SpriteRenderer>("Visual", explosive.prefab);
-        e.explosionRing = Child<SpriteRenderer>("ExplosionRing", explosive.prefab).transform;
+        e.visualSprite = Build.Add<SpriteRenderer>("Visual", explosive.prefab.transform);
+        e.explosionRing = Build.Add<SpriteRenderer>("ExplosionRing", explosive.prefab.transform).transform;
         e.particlesPrefab = GameScene.Fx("ExplosionParticles");
         GameScene.Box(explosive.prefab, 0.8f, 0.8f, true);
 
         var nebula = Obstacle("Nebula", 4, 6);
         var n = nebula.prefab.AddComponent<Nebula>();
-        n.nebulaVisual = Child<SpriteRenderer>("Visual", nebula.prefab).transform;
+        n.nebulaVisual = Build.Add<SpriteRenderer>("Visual", nebula.prefab.transform).transform;
         GameScene.Box(nebula.prefab, 1.2f, 1.2f, true);
         data.obstacles = new[] { block, warp5, explosive, nebula };
         R("Data/GameData", data);
@@ -102,7 +102,7 @@ public static class Assets
             var s = go.AddComponent<PlayerShip>();
             s.shipNameForAnalytics = "Ship " + i;
             s.lifes = 3;
-            s.visual = Child<SpriteRenderer>("Visual", go).gameObject;
+            s.visual = Build.Add<SpriteRenderer>("Visual", go.transform).gameObject;
             go.AddComponent<Ship>().visual = s.visual;
             go.AddComponent<Rigidbody2D>().isKinematic = true;
             GameScene.Box(go, 0.8f, 0.8f, false);
@@ -224,13 +224,6 @@ public static class Assets
 
     static Sprite Spr(string name) { return new Sprite { name = name }; }
 
-    static T Child<T>(string name, GameObject parent) where T : Component
-    {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent.transform, false);
-        return go.AddComponent<T>();
-    }
-
     /// <summary>An obstacle kind with its prefab: a moving body on the obstacles layer.</summary>
     static ObstacleData Obstacle(string name, float w, float h)
     {
@@ -252,8 +245,8 @@ public static class Assets
         d.prefab = EngineHost.NewPrefab(type.ToString());
         d.prefab.layer = GameScene.LootLayer;
         var c = d.prefab.AddComponent<Collectable>();
-        c.outerEffect = Child<SpriteRenderer>("OuterEffect", d.prefab).transform;
-        c.visualSprite = Child<SpriteRenderer>("Visual", d.prefab);
+        c.outerEffect = Build.Add<SpriteRenderer>("OuterEffect", d.prefab.transform).transform;
+        c.visualSprite = Build.Add<SpriteRenderer>("Visual", d.prefab.transform);
         d.prefab.AddComponent<Rigidbody2D>();
         GameScene.Box(d.prefab, 0.6f, 0.6f, true);
         return d;

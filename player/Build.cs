@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 
 /// <summary>Helpers that make scene objects in code, as a scene file would hold them.</summary>
@@ -23,9 +22,48 @@ public static class Build
         return Obj(name, parent).AddComponent<T>();
     }
 
-    public static void OnClick(Button b, UnityAction a) { b.onClick.AddListener(a); }
+    public static T With<T>(Component c) where T : Component { return c.gameObject.AddComponent<T>(); }
+    public static Image Img(string name, Transform p) { return Add<Image>(name, p); }
+    public static UIElement El(string name, Transform p) { return Add<UIElement>(name, p); }
 
-    public static void OnToggle(Toggle t, UnityAction<bool> a) { t.onValueChanged.AddListener(a); }
+    /// <summary>An animated image (a window's background or panel).</summary>
+    public static UIElement Anim(string name, Transform p) { return With<UIElement>(Img(name, p)); }
+
+    public static Text Txt(string name, Transform p, string text = "")
+    {
+        var t = Add<Text>(name, p);
+        t.text = text;
+        return t;
+    }
+
+    /// <summary>A button calling a; with a == null it takes no action (a gray one is not interactable).</summary>
+    public static Button Btn(string name, Transform p, Action a)
+    {
+        var b = With<Button>(Img(name, p));
+        if (a != null) b.onClick.AddListener(() => a());
+        else b.interactable = false;
+        return b;
+    }
+
+    public static Toggle Tgl(string name, Transform p, Action a)
+    {
+        var t = With<Toggle>(Img(name, p));
+        if (a != null) t.onValueChanged.AddListener(v => a());
+        return t;
+    }
+
+    /// <summary>A window: the component on a root, a tinted background and the panel (handed to
+    /// anims to set) with its title and buttons.</summary>
+    public static T Win<T>(Transform p, string title, Action<T, UIElement, UIElement> anims, params (string name, Action<T> a)[] buttons) where T : Component
+    {
+        var w = Add<T>(typeof(T).Name, p);
+        var bg = Anim("Bg", w.transform);
+        var win = Anim("Window", w.transform);
+        anims(w, bg, win);
+        Txt("Title", win.transform, title);
+        foreach (var b in buttons) { var a = b.a; Btn(b.name, win.transform, () => a(w)); }
+        return w;
+    }
 
     /// <summary>Every serialized reference field left null on root's components (and its children's)
     /// gets a blank placeholder named after the field.</summary>

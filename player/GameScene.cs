@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 using B = global::Build;
 
@@ -37,12 +36,10 @@ public static class GameScene
         game.mirrorVisual = mirror.gameObject;
 
         var bg = B.Add<Background>("Background");
-        foreach (var n in new[] { "bgRender", "starsRender", "flashRender", "warpRender" })
-        {
-            var r = B.Add<MeshRenderer>(n, bg.transform);
-            r.sharedMaterial = new Material(null) { name = n };
-            typeof(Background).GetField(n).SetValue(bg, r);
-        }
+        bg.bgRender = Renderer("bgRender", bg.transform);
+        bg.starsRender = Renderer("starsRender", bg.transform);
+        bg.flashRender = Renderer("flashRender", bg.transform);
+        bg.warpRender = Renderer("warpRender", bg.transform);
         bg.planetsRoot = B.Obj("Planets", bg.transform).transform;
         bg.createPlanetPoint = At("CreatePlanetPoint", bg.transform, 0, 10);
         bg.destroyPlanetPoint = At("DestroyPlanetPoint", bg.transform, 0, -10);
@@ -65,8 +62,9 @@ public static class GameScene
         B.Add<ShieldVisual>("ShieldVisual");
         B.Add<OpponentShield>("OpponentShield");
         var music = B.Add<GameMusic>("Music");
-        foreach (var n in new[] { "normal", "cross", "warp" })
-            typeof(GameMusic).GetField(n).SetValue(music, music.gameObject.AddComponent<AudioSource>());
+        music.normal = music.gameObject.AddComponent<AudioSource>();
+        music.cross = music.gameObject.AddComponent<AudioSource>();
+        music.warp = music.gameObject.AddComponent<AudioSource>();
         B.Add<GameAchievements>("GameAchievements").achivements = Assets.UIData.achivements;
 
         // the duel start: each hex under its side's mover
@@ -75,8 +73,10 @@ public static class GameScene
         var right = At("Right", duel.transform, 1, -3);
         duel.playerHex = B.Add<SpriteRenderer>("PlayerHex", left);
         duel.playerHexGlow = B.Add<SpriteRenderer>("PlayerHexGlow", left);
-        foreach (var n in new[] { "oppHex", "oppHexGlow", "oppHexLoading", "oppLoading" })
-            typeof(DuelStart).GetField(n).SetValue(duel, B.Add<SpriteRenderer>(n, right));
+        duel.oppHex = B.Add<SpriteRenderer>("oppHex", right);
+        duel.oppHexGlow = B.Add<SpriteRenderer>("oppHexGlow", right);
+        duel.oppHexLoading = B.Add<SpriteRenderer>("oppHexLoading", right);
+        duel.oppLoading = B.Add<SpriteRenderer>("oppLoading", right);
         duel.serverStartPoint = At("ServerStartPoint", duel.transform, -1, -3);
         duel.clientStartPoint = At("ClientStartPoint", duel.transform, 1, -3);
 
@@ -97,26 +97,26 @@ public static class GameScene
         // the UI canvas: windows init (and hide) themselves from here
         var ui = B.Obj("UI").transform;
         ui.gameObject.AddComponent<UIInitializeDisabled>();
-        var top = Win<UITopPanel>("UITopPanel", ui);
-        top.scoreText = Txt("Score", top.transform, "");
-        top.lifesText = Txt("Lifes", top.transform, "");
-        B.OnClick(Btn("PauseButton", top.transform), game.OnPauseClick);
+        var top = B.With<UITopPanel>(B.El("UITopPanel", ui));
+        top.scoreText = B.Txt("Score", top.transform);
+        top.lifesText = B.Txt("Lifes", top.transform);
+        B.Btn("PauseButton", top.transform, game.OnPauseClick);
         B.Add<CoinIcon>("CoinIcon", top.transform);
         B.Add<Image>("LevelHeaderPanel", ui).gameObject.AddComponent<LevelHeaderPanel>();
-        ufo.alertUIContainer = Txt("UFOAlert", ui, "U F O  A L E R T").gameObject;
+        ufo.alertUIContainer = B.Txt("UFOAlert", ui, "U F O  A L E R T").gameObject;
         ufo.alertUIContainer.AddComponent<UIInitDisabled>();
-        net.lostConnectionMessage = Txt("LostConnection", ui, "CONNECTION LOST").gameObject;
+        net.lostConnectionMessage = B.Txt("LostConnection", ui, "CONNECTION LOST").gameObject;
         net.lostConnectionMessage.SetActive(false);
 
         // the duel screen (a plain window, so it shows on the screen while the duel starts)
         duel.networkingBegin = B.Add<CanvasGroup>("DuelScreen", ui);
         duel.networkingBegin.gameObject.AddComponent<UIInitDisabled>();
         var ds = duel.networkingBegin.transform;
-        duel.waitingText = Txt("Waiting", ds, "WAITING FOR OPPONENT");
+        duel.waitingText = B.Txt("Waiting", ds, "WAITING FOR OPPONENT");
         duel.myWinsGroup = B.Add<CanvasGroup>("MyWins", ds);
-        duel.myWins = Txt("Text", duel.myWinsGroup.transform, "");
+        duel.myWins = B.Txt("Text", duel.myWinsGroup.transform, "");
         duel.oppWinsGroup = B.Add<CanvasGroup>("OppWins", ds);
-        duel.oppWins = Txt("Text", duel.oppWinsGroup.transform, "");
+        duel.oppWins = B.Txt("Text", duel.oppWinsGroup.transform, "");
 
         // steering: arrow buttons at the bottom corners, swipe over the whole screen
         Arrow(B.Add<Image>("UILeftButton", ui).gameObject.AddComponent<UILeftButton>(), 180);
@@ -126,96 +126,84 @@ public static class GameScene
         swipe.gameObject.AddComponent<SwipeControls>();
 
         var video = B.Add<InGameVideoButton>("InGameVideo", top.transform);
-        video.button = Btn("InGameVideoButton", video.transform);
-        B.OnClick(video.button, video.OnClick);
+        video.button = B.Btn("InGameVideoButton", video.transform, video.OnClick);
 
-        var finger = Win<FingerHelp>("FingerHelp", ui);
-        finger.fingerContainer = Txt("Finger", finger.transform, "TAP THE UFO").gameObject;
+        var finger = B.With<FingerHelp>(B.El("FingerHelp", ui));
+        finger.fingerContainer = B.Txt("Finger", finger.transform, "TAP THE UFO").gameObject;
 
-        var ctl = Win<UIControlsTutorial>("UIControlsTutorial", ui);
+        var ctl = B.With<UIControlsTutorial>(B.El("UIControlsTutorial", ui));
         ctl.element = ctl.GetComponent<UIElement>();
-        ctl.hints = new[] { Txt("ButtonsHint", ctl.transform, "HOLD LEFT OR RIGHT").gameObject,
-            Txt("TiltHint", ctl.transform, "TILT TO STEER").gameObject, Txt("SwipeHint", ctl.transform, "SWIPE TO STEER").gameObject };
-        var stars = Win<UIStarsTutorial>("UIStarsTutorial", ui);
+        ctl.hints = new[] { B.Txt("ButtonsHint", ctl.transform, "HOLD LEFT OR RIGHT").gameObject,
+            B.Txt("TiltHint", ctl.transform, "TILT TO STEER").gameObject, B.Txt("SwipeHint", ctl.transform, "SWIPE TO STEER").gameObject };
+        var stars = B.With<UIStarsTutorial>(B.El("UIStarsTutorial", ui));
         stars.element = stars.GetComponent<UIElement>();
-        for (int i = 1; i <= 3; i++) typeof(UIStarsTutorial).GetField("star" + i + "Text").SetValue(stars, Txt("Star" + i, stars.transform, ""));
+        stars.star1Text = B.Txt("Star1", stars.transform);
+        stars.star2Text = B.Txt("Star2", stars.transform);
+        stars.star3Text = B.Txt("Star3", stars.transform);
 
-        var cd = Win<Countdown>("Countdown", ui);
+        var cd = B.With<Countdown>(B.El("Countdown", ui));
         cd.elements = new UIElement[4];
-        for (int i = 0; i < 4; i++) cd.elements[i] = Txt(i < 3 ? "" + (3 - i) : "Go", cd.transform, i < 3 ? "" + (3 - i) : "GO").gameObject.AddComponent<UIElement>();
+        for (int i = 0; i < 4; i++) cd.elements[i] = B.Txt(i < 3 ? "" + (3 - i) : "Go", cd.transform, i < 3 ? "" + (3 - i) : "GO").gameObject.AddComponent<UIElement>();
         cd.start = cd.elements[3];
 
-        var pause = Win<PauseWindow>("PauseWindow", ui);
-        pause.backgroundTint = Anim("Tint", pause.transform);
-        pause.windowAnim = Anim("Window", pause.transform);
+        var pause = B.Win<PauseWindow>(ui, "P A U S E", (w, bg, win) => { w.backgroundTint = bg; w.windowAnim = win; });
         var pw = pause.windowAnim.transform;
-        Txt("Caption", pw, "P A U S E");
-        pause.soundToggle = Tgl("SoundToggle", pw, _ => pause.OnSoundToggleChanged());
-        pause.musicToggle = Tgl("MusicToggle", pw, _ => pause.OnMusicToggleChanged());
-        pause.arrowsToggle = Tgl("ArrowsToggle", pw, _ => pause.OnArrowsToggleChanged());
-        pause.epilepsyToggle = Tgl("EpilepsyToggle", pw, _ => pause.OnEpilepsyToggleChanged());
+        pause.soundToggle = B.Tgl("SoundToggle", pw, pause.OnSoundToggleChanged);
+        pause.musicToggle = B.Tgl("MusicToggle", pw, pause.OnMusicToggleChanged);
+        pause.arrowsToggle = B.Tgl("ArrowsToggle", pw, pause.OnArrowsToggleChanged);
+        pause.epilepsyToggle = B.Tgl("EpilepsyToggle", pw, pause.OnEpilepsyToggleChanged);
         // the controls toggles are one group: turning one on turns the others off
         var ct = pause.controlsToggles = new Toggle[3];
         var names = new[] { "ButtonsToggle", "TiltToggle", "SwipeToggle" };
         for (int i = 0; i < 3; i++)
         {
             int k = i;
-            ct[i] = Tgl(names[i], pw, on =>
+            ct[i] = B.Tgl(names[i], pw, () =>
             {
-                if (on) for (int j = 0; j < 3; j++) if (j != k) ct[j].isOn = false;
+                if (ct[k].isOn) for (int j = 0; j < 3; j++) if (j != k) ct[j].isOn = false;
                 pause.OnControlsToggleChaged();
             });
         }
-        B.OnClick(Btn("ContinueButton", pw), pause.OnContinueClicked);
-        B.OnClick(Btn("PauseMenuButton", pw), pause.OnMenuClicked);
+        B.Btn("ContinueButton", pw, pause.OnContinueClicked);
+        B.Btn("PauseMenuButton", pw, pause.OnMenuClicked);
 
-        var over = Win<GameOverWindow>("GameOverWindow", ui);
-        over.backgroundTint = Anim("Tint", over.transform);
-        over.windowAnim = Anim("Window", over.transform);
+        var over = B.Win<GameOverWindow>(ui, "", (w, bg, win) => { w.backgroundTint = bg; w.windowAnim = win; });
         var ow = over.windowAnim.transform;
         over.offlineRoot = B.Obj("Offline", ow);
-        Txt("ScoreLabel", over.offlineRoot.transform, "S C O R E");
-        over.scoreText = Txt("Score", over.offlineRoot.transform, "");
-        Txt("BestLabel", over.offlineRoot.transform, "B E S T");
-        over.bestScoreText = Txt("Best", over.offlineRoot.transform, "");
-        // the stars: shown (active) when reached, each a toggle that is on
-        for (int i = 1; i <= 3; i++)
-        {
-            var star = Anim("Star" + i, over.offlineRoot.transform);
-            star.gameObject.AddComponent<Toggle>().isOn = true;
-            typeof(GameOverWindow).GetField("star" + i).SetValue(over, star);
-        }
+        B.Txt("ScoreLabel", over.offlineRoot.transform, "S C O R E");
+        over.scoreText = B.Txt("Score", over.offlineRoot.transform, "");
+        B.Txt("BestLabel", over.offlineRoot.transform, "B E S T");
+        over.bestScoreText = B.Txt("Best", over.offlineRoot.transform, "");
+        over.star1 = Star("Star1", over.offlineRoot.transform);
+        over.star2 = Star("Star2", over.offlineRoot.transform);
+        over.star3 = Star("Star3", over.offlineRoot.transform);
         over.onlineRoot = B.Obj("Online", ow);
-        over.winnerRoot = Txt("Winner", over.onlineRoot.transform, "Y O U  W I N").gameObject;
-        over.onlineReward = Txt("Reward", over.winnerRoot.transform, "");
-        over.looserRoot = Txt("Looser", over.onlineRoot.transform, "Y O U  L O O S E").gameObject;
-        Txt("CoinsLabel", ow, "C O I N S");
-        over.coinsText = Txt("Coins", ow, "");
+        over.winnerRoot = B.Txt("Winner", over.onlineRoot.transform, "Y O U  W I N").gameObject;
+        over.onlineReward = B.Txt("Reward", over.winnerRoot.transform, "");
+        over.looserRoot = B.Txt("Looser", over.onlineRoot.transform, "Y O U  L O O S E").gameObject;
+        B.Txt("CoinsLabel", ow, "C O I N S");
+        over.coinsText = B.Txt("Coins", ow, "");
         over.particlesRoot = B.Obj("Particles", ow).transform;
         var parts = EngineHost.NewPrefab("StarParticles").AddComponent<UIParticles>();
-        parts.source = B.Add<Image>("Particle", parts.transform).gameObject;
+        parts.source = B.Img("Particle", parts.transform).gameObject;
         parts.count = 3;
         parts.alphaCurve = new AnimationCurve();
         parts.speedCurve = new AnimationCurve();
         over.particlesPrefab = parts.gameObject;
-        B.OnClick(Btn("ReplayButton", ow), over.OnReplayClick);
-        B.OnClick(Btn("GameOverMenuButton", ow), over.OnNextClick);
+        B.Btn("ReplayButton", ow, over.OnReplayClick);
+        B.Btn("GameOverMenuButton", ow, over.OnNextClick);
         // the debug test of the game over window needs this scene's game
         var tests = B.Add<UITests>("UITests", ui);
-        B.OnClick(Btn("TestGameOver", tests.transform), tests.GameOverWindowTest);
+        B.Btn("TestGameOver", tests.transform, tests.GameOverWindowTest);
 
-        var vr = Win<VideoRewardWindow>("VideoRewardWindow", ui);
-        vr.backgroundTint = Anim("Tint", vr.transform);
-        vr.windowAnim = Anim("Window", vr.transform);
-        Txt("Caption", vr.windowAnim.transform, "WATCH A VIDEO FOR ONE MORE LIFE");
-        vr.timerText = Txt("Timer", vr.windowAnim.transform, "");
-        B.OnClick(Btn("WatchVideoButton", vr.windowAnim.transform), vr.OnVideoClick);
-        B.OnClick(Btn("NoThanksButton", vr.windowAnim.transform), vr.OnCloseClick);
+        var vr = B.Win<VideoRewardWindow>(ui, "WATCH A VIDEO FOR ONE MORE LIFE", (w, bg, win) => { w.backgroundTint = bg; w.windowAnim = win; },
+            ("WatchVideoButton", w => w.OnVideoClick()), ("NoThanksButton", w => w.OnCloseClick()));
+        vr.timerText = B.Txt("Timer", vr.windowAnim.transform);
 
-        var ach = Win<AchPopup>("AchPopup", ui);
+        var ach = B.With<AchPopup>(B.El("AchPopup", ui));
         ach.selfAnim = ach.GetComponent<UIElement>();
 
-        var fade = Win<UIFadeToBlack>("UIFadeToBlack", ui);
+        var fade = B.With<UIFadeToBlack>(B.El("UIFadeToBlack", ui));
         fade.image = fade.gameObject.AddComponent<Image>();
         fade.image.color = Color.black;
 
@@ -248,39 +236,19 @@ public static class GameScene
         return go;
     }
 
-    static T Win<T>(string name, Transform parent) where T : Component
+    static MeshRenderer Renderer(string name, Transform parent)
     {
-        var go = B.Obj(name, parent);
-        go.AddComponent<UIElement>();
-        return go.AddComponent<T>();
+        var r = B.Add<MeshRenderer>(name, parent);
+        r.sharedMaterial = new Material(null) { name = name };
+        return r;
     }
 
-    static UIElement Anim(string name, Transform parent)
+    /// <summary>A game over star: shown (active) when reached, a toggle that is on.</summary>
+    static UIElement Star(string name, Transform parent)
     {
-        var go = B.Obj(name, parent);
-        go.AddComponent<Image>();
-        return go.AddComponent<UIElement>();
-    }
-
-    static Text Txt(string name, Transform parent, string text)
-    {
-        var t = B.Add<Text>(name, parent);
-        t.text = text;
-        return t;
-    }
-
-    static Button Btn(string name, Transform parent)
-    {
-        var b = B.Add<Button>(name, parent);
-        b.gameObject.AddComponent<Image>();
-        return b;
-    }
-
-    static Toggle Tgl(string name, Transform parent, UnityAction<bool> a)
-    {
-        var t = B.Add<Toggle>(name, parent);
-        B.OnToggle(t, a);
-        return t;
+        var star = B.Anim(name, parent);
+        star.gameObject.AddComponent<Toggle>().isOn = true;
+        return star;
     }
 
     /// <summary>An arrow button: a 360×400 px touch area at the screen's bottom.</summary>

@@ -12,30 +12,18 @@ public static class Host
     static Vector2 pointer;
     static List<EventTrigger> pressed = new List<EventTrigger>();
 
-    /// <summary>Starts afresh (Reset destroys the asset prefabs too, so assets are registered again),
-    /// registers the scenes and loads the first one.</summary>
+    /// <summary>Starts the engine (Reset destroys the asset prefabs too, so assets are registered
+    /// again), registers the scenes and loads the first one.</summary>
     public static void Boot(string prefsPath = null, string tableDir = null, string scene = "Loading")
     {
         EngineHost.PrefsPath = prefsPath;
         EngineHost.Reset();
-        EngineHost.InternetReachable = true;
-        EngineHost.Acceleration = Vector3.zero;
         Assets.Register();
         EngineHost.RegisterScene("Loading", LoadingScene.Build);
         EngineHost.RegisterScene("Menu", MenuScene.Build);
         EngineHost.RegisterScene("Game", GameScene.Build);
         EngineHost.RegisterScene("Photon", PhotonScene.Build);
         CloudConnectorCore.folder = tableDir;
-        // a fresh run: the game's statics as the app starts
-        Loading.firstPass = true;
-        UI.singleWindow = null;
-        LikeWindow.skippedInThisSession = false;
-        ShareWindow.shareEvent = null;
-        DebugPanel.shipMode = 0;
-        Game.useOnlineMode = 0;
-        Shared.data = new Shared.Data();
-        Shared.options = new Shared.Options();
-        typeof(UIHSShopItem).GetField("lastViewDate", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, "");
         pressed.Clear();
         EngineHost.LoadFirstScene(scene);
     }

@@ -2,6 +2,7 @@ using System;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using static Build;
 
 /// <summary>A persistent call as a scene file sets it on a button: when the object wakes, its Button
 /// calls target.method; a copied card's call points at the copy.</summary>
@@ -28,28 +29,6 @@ public class DragRelay : EventTrigger
 /// <summary>The Menu scene: the UI object with its menus, windows, upper panel and debug panel.</summary>
 public static class MenuScene
 {
-    public static GameObject Obj(string name, Transform p) { return global::Build.Obj(name, p); }
-    public static T Add<T>(string name, Transform p) where T : Component { return global::Build.Add<T>(name, p); }
-    public static T With<T>(Component c) where T : Component { return c.gameObject.AddComponent<T>(); }
-    public static Image Img(string name, Transform p) { return Add<Image>(name, p); }
-    public static UIElement El(string name, Transform p) { return Add<UIElement>(name, p); }
-
-    public static Text Txt(string name, Transform p, string text = "")
-    {
-        var t = Add<Text>(name, p);
-        t.text = text;
-        return t;
-    }
-
-    /// <summary>A button calling a; with a == null it takes no action (a gray one is not interactable).</summary>
-    public static Button Btn(string name, Transform p, Action a)
-    {
-        var b = With<Button>(Img(name, p));
-        if (a != null) global::Build.OnClick(b, () => a());
-        else b.interactable = false;
-        return b;
-    }
-
     /// <summary>A card's button: a persistent call, so each copy of the card calls its own.</summary>
     static Button CardBtn(string name, Transform p, Component target, string method)
     {
@@ -64,33 +43,6 @@ public static class MenuScene
     static UIElement ElBtn(string name, Transform p, Action a)
     {
         return With<UIElement>(Btn(name, p, a));
-    }
-
-    public static Toggle Tgl(string name, Transform p, Action a)
-    {
-        var t = With<Toggle>(Img(name, p));
-        if (a != null) global::Build.OnToggle(t, v => a());
-        return t;
-    }
-
-    /// <summary>A window: the component on a root, a tinted background (bgAnim) and the panel
-    /// (selfAnim) with its title and buttons.</summary>
-    public static T Win<T>(Transform p, string title, params (string name, Action<T> a)[] buttons) where T : Component
-    {
-        var w = Add<T>(typeof(T).Name, p);
-        var bg = With<UIElement>(Img("Bg", w.transform));
-        var win = With<UIElement>(Img("Window", w.transform));
-        Txt("Title", win.transform, title);
-        Set(w, "bgAnim", bg);
-        Set(w, "selfAnim", win);
-        foreach (var b in buttons) { var a = b.a; Btn(b.name, win.transform, () => a(w)); }
-        return w;
-    }
-
-    public static void Set(object o, string field, object v)
-    {
-        var f = o.GetType().GetField(field);
-        if (f != null) f.SetValue(o, v);
     }
 
     static UIElement Back(Transform p)
@@ -186,20 +138,20 @@ public static class MenuScene
         With<UIUserCoinsText>(Txt("Coins", up.transform));
 
         // windows
-        Win<QuitWindow>(root, "Quit the game?", ("OK", w => w.OnOkClick()), ("Close", w => w.OnCloseClick()));
-        Win<LikeWindow>(root, "Like the game? Rate it!", ("OK", w => w.OnOkClick()), ("Close", w => w.OnCloseClick()));
-        Win<ShareWindow>(root, "Share it: +1000 coins", ("OK", w => w.OnOkClick()), ("Close", w => w.OnCloseClick()), ("Never", w => w.OnNeverClick()));
-        Win<EpilepsyWarningWindow>(root, "Epilepsy warning: flashing lights", ("OK", w => w.OnOkClick()));
-        var msg = Win<MessageWindow>(root, "", ("Close", w => w.OnCloseClick()));
+        Win<QuitWindow>(root, "Quit the game?", (w, bg, win) => { w.bgAnim = bg; w.selfAnim = win; }, ("OK", w => w.OnOkClick()), ("Close", w => w.OnCloseClick()));
+        Win<LikeWindow>(root, "Like the game? Rate it!", (w, bg, win) => { w.bgAnim = bg; w.selfAnim = win; }, ("OK", w => w.OnOkClick()), ("Close", w => w.OnCloseClick()));
+        Win<ShareWindow>(root, "Share it: +1000 coins", (w, bg, win) => { w.bgAnim = bg; w.selfAnim = win; }, ("OK", w => w.OnOkClick()), ("Close", w => w.OnCloseClick()), ("Never", w => w.OnNeverClick()));
+        Win<EpilepsyWarningWindow>(root, "Epilepsy warning: flashing lights", (w, bg, win) => { w.bgAnim = bg; w.selfAnim = win; }, ("OK", w => w.OnOkClick()));
+        var msg = Win<MessageWindow>(root, "", (w, bg, win) => { w.bgAnim = bg; w.selfAnim = win; }, ("Close", w => w.OnCloseClick()));
         msg.captionLabel = Txt("Caption", msg.selfAnim.transform);
         msg.textLabel = Txt("Text", msg.selfAnim.transform);
-        var tw = Win<TermsWindow>(root, "", ("Close", w => w.OnCloseClick()));
+        var tw = Win<TermsWindow>(root, "", (w, bg, win) => { w.bgAnim = bg; w.selfAnim = win; }, ("Close", w => w.OnCloseClick()));
         tw.caption = Txt("Caption", tw.selfAnim.transform);
         tw.contentAnim = El("Content", tw.selfAnim.transform);
         tw.scroll = With<ScrollRect>(tw.contentAnim);
         tw.termsText = Txt("Terms", tw.contentAnim.transform, "Terms of use ...");
         tw.privacyText = Txt("Privacy", tw.contentAnim.transform, "Privacy policy ...");
-        var ap = Win<AchPopup>(root, "Achievement!");
+        var ap = Win<AchPopup>(root, "Achievement!", (w, bg, win) => w.selfAnim = win);
         ap.captionLabel = Txt("Caption", ap.selfAnim.transform);
         ap.rewardLabel = Txt("Reward", ap.selfAnim.transform);
         MegaDealWindow(root);
@@ -207,7 +159,7 @@ public static class MenuScene
         With<UILoadingSpinner>(sp);
 
         // debug panel with the UITests buttons
-        var dp = Win<DebugPanel>(root, "DEBUG", ("Reset", d => d.OnDataResetClick()), ("Cheat", d => d.Cheat()),
+        var dp = Win<DebugPanel>(root, "DEBUG", (w, bg, win) => { }, ("Reset", d => d.OnDataResetClick()), ("Cheat", d => d.Cheat()),
             ("FPS30", d => d.SetFPS(30)), ("FPS60", d => d.SetFPS(60)), ("ShipMode0", d => d.SetShipMode(0)),
             ("ShipMode1", d => d.SetShipMode(1)), ("Megadeal", d => d.ShowMegadeal()), ("TestAds", d => d.ShowBanner()),
             ("Close", d => d.OnCloseClick()));
@@ -217,7 +169,7 @@ public static class MenuScene
         Btn("TestLoading", dw, () => ut.LoadingTest());
         Btn("TestLike", dw, () => ut.LikeTest());
 
-        global::Build.FillEmpty(ui.gameObject);
+        FillEmpty(ui.gameObject);
     }
 
     /// <summary>A carousel menu: HorizontalSlider, its drag trigger, label, back button and the card template.</summary>

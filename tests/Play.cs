@@ -36,6 +36,17 @@ public sealed class Play : IDisposable
 	/// <summary>Starts the program again on the same saves, as a new run.</summary>
 	public void Restart(string scene = "Loading")
 	{
+		// a new run: the game's statics and the host's settings as the app starts
+		Loading.firstPass = true;
+		UI.singleWindow = null;
+		LikeWindow.skippedInThisSession = false;
+		ShareWindow.shareEvent = null;
+		DebugPanel.shipMode = 0;
+		Game.useOnlineMode = -1;
+		Shared.data = new Shared.Data();
+		Shared.options = new Shared.Options();
+		typeof(UIHSShopItem).GetField("lastViewDate", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, "");
+		UnityEngine.EngineHost.InternetReachable = true;
 		Host.Boot(prefs, table, scene);
 	}
 

@@ -100,6 +100,8 @@ public static class GameScene
         var top = B.With<UITopPanel>(B.El("UITopPanel", ui));
         top.scoreText = B.Txt("Score", top.transform);
         top.lifesText = B.Txt("Lifes", top.transform);
+        top.opponentLifesText = B.Txt("OpponentLifes", top.transform);
+        top.element = top.GetComponent<UIElement>();
         B.Btn("PauseButton", top.transform, game.OnPauseClick);
         B.Add<CoinIcon>("CoinIcon", top.transform);
         B.Add<Image>("LevelHeaderPanel", ui).gameObject.AddComponent<LevelHeaderPanel>();

@@ -2,7 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// In-game panel at the top of the screen; while shown it keeps the running score and the lives.
+/// In-game panel at the top of the screen; while shown it keeps the running score and the lives,
+/// and in a duel the opponent's lives.
 /// </summary>
 public class UITopPanel : UIInitDisabled
 {
@@ -11,6 +12,7 @@ public class UITopPanel : UIInitDisabled
 	public UIElement element;
 	public Text scoreText;
 	public Text lifesText;
+	public Text opponentLifesText;
 
 	public override void OnInit()
 	{
@@ -34,5 +36,7 @@ public class UITopPanel : UIInitDisabled
 	{
 		scoreText.text = Util.Round(Game.I.wayPass).ToString();
 		lifesText.text = Game.I.lifes.ToString();
+		opponentLifesText.gameObject.SetActive(Game.I.onlineMode);
+		opponentLifesText.text = Game.I.opponentLifes.ToString();
 	}
 }

@@ -71,7 +71,8 @@ public class OfflineGameTests
 			Assert.Equal(lifes - 1, Game.I.lifes);
 			Assert.True(ShieldVisual.I.active);
 			Assert.Equal(0, X);
-			Assert.Contains("\"" + Game.I.lifes + "\"", p.Do("screen"));
+			// the top panel: score and lives, no opponent lives offline
+			Assert.Matches("UITopPanel: \"\\d+\" \"" + Game.I.lifes + "\" \\[PauseButton\\]", p.Screen());
 
 			// the last life: the video offer, then game over with the score at two of three stars
 			Until(p, () => !ShieldVisual.I.active, 12);

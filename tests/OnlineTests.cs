@@ -42,8 +42,11 @@ public class OnlineTests
 			Assert.True(Bot.I.enabled);
 			Assert.Equal(3, Game.I.opponentLifes);
 
-			// the bot dies: win, coins and wins +1
-			for (int i = 0; i < 3; i++) p.Do("key Q", "wait 2.5");
+			// the top panel shows the bot's lives, falling as it is hit; the bot dies: win, coins and wins +1
+			Assert.Matches("UITopPanel: \"\\d+\" \"\\d\" \"3\"", p.Screen());
+			p.Do("key Q", "wait 2.5");
+			Assert.Matches("UITopPanel: \"\\d+\" \"\\d\" \"2\"", p.Screen());
+			for (int i = 0; i < 2; i++) p.Do("key Q", "wait 2.5");
 			s = p.Do("wait 1", "screen");
 			Assert.Contains("GameOverWindow: \"Y O U  W I N\" \"100\"", s);
 			Assert.Equal(1, Shared.data.onlineWins);

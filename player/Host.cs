@@ -148,8 +148,8 @@ public static class Host
         Frames(1);
     }
 
-    /// <summary>Prints each shown menu and window (UIInitDisabled) with its texts and buttons; a
-    /// carousel shows its current card only.</summary>
+    /// <summary>Prints each shown menu and window (UIInitDisabled) with its texts and buttons (a
+    /// carousel shows its current card only), in a game the field, and the music.</summary>
     static void Screen()
     {
         Console.WriteLine("--- screen: " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
@@ -168,6 +168,36 @@ public static class Host
             }
             if (parts.Count > 0) Console.WriteLine(w.GetType().Name + ": " + string.Join(" ", parts));
         }
+        if (Game.I != null && PlayerShip.I != null) Console.WriteLine("Field: " + Field());
+        if (Music.I != null) Console.WriteLine("Music: " + (Music.I.source.isPlaying ? Music.I.source.clip.name : "none") + " volume " + Music.I.source.volume.ToString("0.##", CultureInfo.InvariantCulture));
+    }
+
+    /// <summary>The game field as the player sees it: level, phase, the ships and each spawned
+    /// object in view, at its place in screen pixels.</summary>
+    static string Field()
+    {
+        var parts = new List<string> { "level " + Game.I.level };
+        if (Game.I.warpMode) parts.Add("warp");
+        if (Game.I.mirrorMode) parts.Add("mirror");
+        if (UniverceQuake.I.active) parts.Add("quake");
+        var ship = PlayerShip.I.gameObject;
+        parts.Add("ship " + (!ship.activeInHierarchy ? "gone" : At(ship.transform) + (ShieldVisual.I.active ? " shielded" : "")));
+        if (PlayerShip.networkOpponent != null) parts.Add("opponent " + At(PlayerShip.networkOpponent.transform));
+        foreach (var b in EngineHost.Live().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<MonoBehaviour>()).ToList())
+        {
+            var p = Camera.main.WorldToScreenPoint(b.transform.position);
+            var kind = b is ObstacleWarp5 ? "warp5-gap" : b is Obstacle ? "block" : b is ExplosiveObstacle ? "explosive" : b is Nebula ? "nebula"
+                : b is Collectable ? ((Collectable)b).data.type.ToString().ToLower() : b is UFOChild ? "ufo-child"
+                : b is UFO && ((UFO)b).isActive ? (((UFO)b).target.gameObject.activeSelf ? "ufo target" : "ufo") : null;
+            if (kind != null && p.x >= 0 && p.x <= 1080 && p.y >= 0 && p.y <= 1920) parts.Add(kind + " " + At(b.transform));
+        }
+        return string.Join(" ", parts);
+    }
+
+    static string At(Transform t)
+    {
+        var p = Camera.main.WorldToScreenPoint(t.position);
+        return Mathf.RoundToInt(p.x) + "," + Mathf.RoundToInt(p.y);
     }
 
     // A window whose own UIElement has faded out (the upper panel slid away) is not seen.

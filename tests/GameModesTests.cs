@@ -25,6 +25,7 @@ public class GameModesTests
 				Game.I.worldConsts.normalModeTime = 1;
 				Wait(p, () => Game.I.warpMode, 20);
 				Wait(p, () => WarpMode.current != null, 5);
+				Assert.Contains("Field: level 1 warp", p.Screen());
 				bool mirrorSeen = false, leftBlock = false;
 				int warp5 = 0, explosives = 0, nebulas = 0;
 				for (int i = 0; i < 60 && WarpMode.current != null; i++) {
@@ -76,9 +77,10 @@ public class GameModesTests
 			// the target state: a tap on the saucer wounds it
 			ShieldVisual.I.Activate();
 			Wait(p, () => UFO.I.target.gameObject.activeSelf, 10);
-			Assert.Contains("TAP THE UFO", p.Do("screen"));
-			var at = Camera.main.WorldToScreenPoint(UFO.I.transform.position);
-			p.Do("touch " + at.x + " " + at.y, "untouch", "wait 0.2");
+			var s = p.Screen();
+			Assert.Contains("TAP THE UFO", s);
+			var at = System.Text.RegularExpressions.Regex.Match(s, "ufo target (\\d+),(\\d+)").Groups;
+			p.Do("touch " + at[1] + " " + at[2], "untouch", "wait 0.2");
 			Assert.Equal(1, UfoLifes);
 			Assert.Equal(1, Shared.data.ufoFingerShowTimes);
 

@@ -9,12 +9,10 @@ public class MusicTests
 	{
 		using (var p = Play.AtMenu()) {
 			var src = Music.I.source;
-			Assert.Equal("Menu", src.clip.name);
-			Assert.True(src.isPlaying);
-			Assert.Equal(0.7f, src.volume, 2);
+			Assert.Contains("Music: Menu volume 0.7", p.Screen());
 
 			p.Do("click Options", "wait 2", "click Music", "wait 1.5");
-			Assert.Equal(0f, src.volume, 2);
+			Assert.Contains("Music: Menu volume 0\n", p.Screen());
 			p.Do("click Music", "wait 1.5");
 			Assert.Equal(0.7f, src.volume, 2);
 
@@ -25,9 +23,7 @@ public class MusicTests
 				min = Math.Min(min, src.volume);
 			}
 			Assert.True(min < 0.1f);
-			Assert.Equal("World0", src.clip.name);
-			Assert.True(src.isPlaying);
-			Assert.Equal(0.7f, src.volume, 2);
+			Assert.Contains("Music: World0 volume 0.7", p.Screen());
 		}
 	}
 }

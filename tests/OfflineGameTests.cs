@@ -72,7 +72,9 @@ public class OfflineGameTests
 			Assert.True(ShieldVisual.I.active);
 			Assert.Equal(0, X);
 			// the top panel: score and lives, no opponent lives offline
-			Assert.Matches("UITopPanel: \"\\d+\" \"" + Game.I.lifes + "\" \\[PauseButton\\]", p.Screen());
+			var s = p.Screen();
+			Assert.Matches("UITopPanel: \"\\d+\" \"" + Game.I.lifes + "\" \\[PauseButton\\]", s);
+			Assert.Contains("Field: level 1 ship 540,384 shielded", s);
 
 			// the last life: the video offer, then game over with the score at two of three stars
 			Until(p, () => !ShieldVisual.I.active, 12);
@@ -80,7 +82,7 @@ public class OfflineGameTests
 			Game.I.wayPass = 120;
 			coins = Shared.data.coins;
 			Hit(p);
-			var s = p.Do("wait 0.5", "screen");
+			s = p.Do("wait 0.5", "screen");
 			Assert.Contains("VideoRewardWindow", s);
 			s = p.Do("click NoThanksButton", "wait 4", "screen");
 			Assert.Contains("GameOverWindow: \"S C O R E\" \"120\" \"B E S T\" \"120\"", s);

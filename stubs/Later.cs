@@ -1,4 +1,4 @@
-// Plain stand-in helper for the plugins: a hidden kept object that runs their answers on a later frame.
+// Plain stand-in helper for Photon, Unity Ads and Google Mobile Ads: a hidden kept object that runs their answers on a later frame.
 using System;
 using System.Collections.Generic;
 using UnityEngine;

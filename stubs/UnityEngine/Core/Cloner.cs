@@ -50,7 +50,7 @@ namespace UnityEngine
             RectTransform t = go.transform, s = src.transform;
             map[src] = go; map[s] = t;
             t.localPosition = s.localPosition; t.localRotation = s.localRotation; t.localScale = s.localScale;
-            t.anchorMin = s.anchorMin; t.anchorMax = s.anchorMax; t.pivot = s.pivot; t.sizeDelta = s.sizeDelta;
+            t.sizeDelta = s.sizeDelta;
             foreach (var c in src.comps)
                 if (!(c is Transform) && !c.dead)
                 {
@@ -93,7 +93,7 @@ namespace UnityEngine
         }
 
         /// <summary>A value copy: objects of the copied hierarchy remapped, other engine objects kept, arrays,
-        /// lists and serializable classes copied, delegates re-aimed at the copies.</summary>
+        /// lists and serializable classes copied, delegates kept.</summary>
         static object Copy(object v, Dictionary<object, object> map)
         {
             if (v == null) return null;
@@ -101,13 +101,7 @@ namespace UnityEngine
             var t = v.GetType();
             if (t.IsValueType || v is string) return v;
             if (map.TryGetValue(v, out var seen)) return seen;
-            if (v is Delegate d)
-            {
-                var parts = d.GetInvocationList();
-                for (int i = 0; i < parts.Length; i++)
-                    if (parts[i].Target is Object to && map.TryGetValue(to, out var nt)) parts[i] = Delegate.CreateDelegate(d.GetType(), nt, parts[i].Method);
-                return Delegate.Combine(parts);
-            }
+            if (v is Delegate) return v;
             if (v is Array a)
             {
                 var na = Array.CreateInstance(t.GetElementType(), a.Length);

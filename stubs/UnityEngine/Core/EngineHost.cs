@@ -217,7 +217,7 @@ namespace UnityEngine.SceneManagement
         public int buildIndex { get; internal set; }
     }
 
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
 
     public static class SceneManager
     {
@@ -228,7 +228,6 @@ namespace UnityEngine.SceneManagement
             else EngineHost.pendingScene = i;
         }
         /// <summary>Only single loads exist here.</summary>
-        public static void LoadScene(string name, LoadSceneMode mode) => LoadScene(name);
         public static void LoadScene(int buildIndex, LoadSceneMode mode) => LoadScene(buildIndex);
         public static void LoadScene(int buildIndex) => EngineHost.pendingScene = buildIndex;
         public static Scene GetActiveScene() => new Scene { buildIndex = EngineHost.sceneIndex };

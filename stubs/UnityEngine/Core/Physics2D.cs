@@ -53,7 +53,6 @@ namespace UnityEngine
     {
         /// <summary>The other object's collider.</summary>
         public Collider2D collider { get; internal set; }
-        public GameObject gameObject => collider.gameObject;
     }
 
     public struct RaycastHit2D

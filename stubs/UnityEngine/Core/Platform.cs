@@ -48,7 +48,6 @@ namespace UnityEngine
         public delegate void LogCallback(string condition, string stackTrace, LogType type);
         public static event LogCallback logMessageReceived;
         public static bool isPlaying => true;
-        public static bool isEditor => false;
         public static int targetFrameRate = -1;
         public static NetworkReachability internetReachability =>
             EngineHost.InternetReachable ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
@@ -104,9 +103,8 @@ namespace UnityEngine
     public static class JsonUtility
     {
         const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-        public static string ToJson(object obj) => ToJson(obj, false);
-        public static string ToJson(object obj, bool prettyPrint) =>
-            obj == null ? "" : Write(obj, obj.GetType()).ToJsonString(new JsonSerializerOptions { WriteIndented = prettyPrint });
+        public static string ToJson(object obj) =>
+            obj == null ? "" : Write(obj, obj.GetType()).ToJsonString();
         public static T FromJson<T>(string json) => (T)Read(JsonNode.Parse(json), typeof(T));
 
         static IEnumerable<FieldInfo> Serialized(Type t)

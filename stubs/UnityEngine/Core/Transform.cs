@@ -1,10 +1,9 @@
 // Plain stand-in for the Unity engine: Transform (parent chain math) and RectTransform.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform par;
         internal readonly List<Transform> children = new List<Transform>();
@@ -14,7 +13,6 @@ namespace UnityEngine
 
         public Transform parent { get => par; set => SetParent(value, true); }
         public Transform root { get { var t = this; while (t.par != null) t = t.par; return t; } }
-        public IEnumerator GetEnumerator() => new List<Transform>(children).GetEnumerator();
         public Transform Find(string n) { foreach (var c in children) if (c.name == n) return c; return null; }
 
         public Vector3 position
@@ -43,7 +41,6 @@ namespace UnityEngine
         public Vector3 TransformVector(Vector3 v) => TransformPoint(v) - TransformPoint(Vector3.zero);
         static float Div(float a, float b) => b == 0 ? 0 : a / b;
 
-        public void SetParent(Transform p) => SetParent(p, true);
         public void SetParent(Transform p, bool worldPositionStays)
         {
             for (var t = p; t != null; t = t.par) if (t == this) return;
@@ -70,35 +67,15 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Every GameObject's transform. Anchors are in the parent's rect; the default centre anchors and
-    /// pivot make anchoredPosition equal localPosition's x and y.</summary>
+    /// <summary>Every GameObject's transform; anchoredPosition is localPosition's x and y.</summary>
     public class RectTransform : Transform
     {
-        public Vector2 anchorMin = new Vector2(0.5f, 0.5f), anchorMax = new Vector2(0.5f, 0.5f), pivot = new Vector2(0.5f, 0.5f);
         public Vector2 sizeDelta = new Vector2(100, 100);
 
-        Vector2 ParentSize => par is RectTransform p ? p.rect.size : Vector2.zero;
-        Vector2 RefPoint
-        {
-            get
-            {
-                if (!(par is RectTransform p)) return Vector2.zero;
-                Vector2 s = p.rect.size, a = anchorMin + Vector2.Scale(anchorMax - anchorMin, pivot);
-                return Vector2.Scale(a - p.pivot, s);
-            }
-        }
         public Vector2 anchoredPosition
         {
-            get => (Vector2)localPosition - RefPoint;
-            set { var r = RefPoint; localPosition = new Vector3(value.x + r.x, value.y + r.y, localPosition.z); }
-        }
-        public Rect rect
-        {
-            get
-            {
-                Vector2 s = sizeDelta + Vector2.Scale(anchorMax - anchorMin, ParentSize);
-                return new Rect(-pivot.x * s.x, -pivot.y * s.y, s.x, s.y);
-            }
+            get => localPosition;
+            set => localPosition = new Vector3(value.x, value.y, localPosition.z);
         }
     }
 }

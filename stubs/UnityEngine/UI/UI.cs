@@ -18,20 +18,18 @@ namespace UnityEngine.UI
         protected virtual void OnPopulateMesh(VertexHelper vh) { vh.Clear(); }
     }
 
-    public class MaskableGraphic : Graphic { }
-
-    public class Image : MaskableGraphic
+    public class Image : Graphic
     {
         public Sprite sprite;
     }
 
-    public class RawImage : MaskableGraphic
+    public class RawImage : Graphic
     {
         public Texture texture;
         public Rect uvRect = new Rect(0, 0, 1, 1);
     }
 
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         public string text = "";
         public Font font;

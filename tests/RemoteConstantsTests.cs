@@ -32,6 +32,17 @@ public class RemoteConstantsTests
 	}
 
 	[Fact]
+	public void MalformedTableIsLoggedAndTheMenuOpensWithTheGamesValues()
+	{
+		using (var p = new Play(tableJson: "[{\"Variable\":\"star1Score\",\"World1\":\"seventy\"}]")) {
+			p.exceptionsAllowed = true;
+			Assert.Contains("MainMenu", p.Do("wait 4", "screen"));
+			Assert.Contains("Exception: System.FormatException", p.Log);
+			Assert.Equal(50, Consts(1).star1Score);
+		}
+	}
+
+	[Fact]
 	public void WithoutTableTheMenuWaitsOutTheTimeoutAndValuesStay()
 	{
 		using (var p = new Play()) {

@@ -21,12 +21,13 @@ public static class CloudConnectorCore
 
     public static readonly Callback processedResponseCallback = new Callback();
 
-    /// <summary>Answers at once with the table's name and its JSON text; a missing file gets no answer.</summary>
+    /// <summary>Answers on a later frame with the table's name and its JSON text; a missing file gets no answer.</summary>
     public static void GetTable(string tableName, bool runInBackground)
     {
         var path = folder == null ? null : Path.Combine(folder, tableName + ".json");
         if (path == null || !File.Exists(path)) return;
-        processedResponseCallback.Invoke(QueryType.getTable, new List<string> { tableName }, new List<string> { File.ReadAllText(path) });
+        var json = File.ReadAllText(path);
+        Later.Do(() => processedResponseCallback.Invoke(QueryType.getTable, new List<string> { tableName }, new List<string> { json }));
     }
 }
 

@@ -133,6 +133,21 @@ public class OfflineGameTests
 	}
 
 	[Fact]
+	public void ACoinMetInTheFrameOfTheLastHitIsNotCollected()
+	{
+		using (var p = Started(Prefs())) {
+			p.Do("internet off");
+			Game.I.lifes = 1;
+			Game.I.data.obstacles[0].Place(PlayerShip.I.transform.position);
+			Game.I.data.coins.Spawn(PlayerShip.I.transform.position);
+			var s = p.Do("wait 4", "screen");
+			// the block's contact comes first and hides the ship: the coin's contact reaches no one
+			Assert.Contains("\"C O I N S\" \"0\"", s);
+			Assert.Equal(0, Shared.data.coins);
+		}
+	}
+
+	[Fact]
 	public void VideoOnTheLastLifeGivesOneMoreLifeOncePerGame()
 	{
 		using (var p = Started(Prefs())) {

@@ -109,10 +109,11 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Sent to every awake script on the collider's object, enabled or not, as the engine does.</summary>
+        /// <summary>Sent to every awake script on the collider's object, enabled or not, as the engine does;
+        /// an object an earlier contact deactivated gets nothing.</summary>
         static void Send(Collider2D to, string msg, object arg)
         {
-            if (!to) return;
+            if (!to || !to.gameObject.activeInHierarchy) return;
             foreach (var c in to.gameObject.comps.ToArray())
                 if (c is MonoBehaviour m && m.awoken && !m.dead) m.Call(msg, arg);
         }

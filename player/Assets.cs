@@ -212,6 +212,7 @@ public static class Assets
         s.id = id;
         s.cost = cost;
         s.coins = coins;
+        UnityEngine.Purchasing.UnityPurchasing.prices[id] = (decimal)cost;
         return s;
     }
 

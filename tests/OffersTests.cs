@@ -17,7 +17,7 @@ public class OffersTests
 			p.Do("click Planets", "wait 1");
 			Assert.DoesNotContain("MegaDeal", Trip(p));
 			var s = Trip(p);
-			Assert.Contains("MegaDeal: \"MEGA DEAL\" \"50.000 coins\"", s);
+			Assert.Contains("MegaDeal: \"MEGA DEAL\" \"50.000 coins\" \"4.99 USD\" \"9.99 USD\"", s);
 			Assert.Equal(0, Shared.data.totalGamesPlayedForMegadeal);
 			s = p.Do("click DealBuy", "wait 2", "screen");
 			Assert.Contains("Store: purchase megadeal unpaid", s);

@@ -21,7 +21,7 @@ public class ShopTests
 			Assert.True(spinner);
 			s = p.Do("wait 2", "swipe -300", "wait 1", "screen");
 			Assert.False(UILoadingSpinner.I.gameObject.activeSelf);
-			Assert.Contains("\"1000\" \"COINS\" [Buy] \"$0.99 USD\"", s);
+			Assert.Contains("\"1000\" \"COINS\" [Buy] \"$0.99\"", s);
 			s = p.Do("click Buy", "wait 1");
 			Assert.Contains("Store: purchase coins_small unpaid", s);
 			Assert.Equal(0, Shared.data.coins);

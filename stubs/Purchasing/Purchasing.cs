@@ -1,4 +1,4 @@
-// Plain stand-in for Unity IAP: a store that knows the listed products (no prices) and answers purchases unpaid.
+// Plain stand-in for Unity IAP: a store that knows the listed products and their prices and answers purchases unpaid.
 using System.Collections.Generic;
 
 namespace UnityEngine.Purchasing
@@ -13,7 +13,7 @@ namespace UnityEngine.Purchasing
         public string id;
     }
 
-    /// <summary>No store prices: price 0 and empty texts, so the game shows its own costs.</summary>
+    /// <summary>The store's price: in US dollars when the host priced the product, else 0 and empty texts.</summary>
     public class ProductMetadata
     {
         public string localizedPriceString = "";
@@ -74,11 +74,20 @@ namespace UnityEngine.Purchasing
 
     public static class UnityPurchasing
     {
+        /// <summary>The store's prices in US dollars by product id, handed by the host.</summary>
+        public static readonly Dictionary<string, decimal> prices = new Dictionary<string, decimal>();
+
         /// <summary>The store starts at once with the builder's products.</summary>
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
         {
             var store = new Store { listener = listener };
-            foreach (var d in builder.list) store.products.all.Add(new Product { definition = d });
+            foreach (var d in builder.list)
+            {
+                var product = new Product { definition = d };
+                if (prices.TryGetValue(d.id, out var p))
+                    product.metadata = new ProductMetadata { localizedPrice = p, isoCurrencyCode = "USD", localizedPriceString = "$" + p };
+                store.products.all.Add(product);
+            }
             listener.OnInitialized(store, store);
         }
 

@@ -29,9 +29,7 @@ public class UIControlsTutorial : UIInitDisabled
 		gameObject.SetActive(true);
 		var p = new UIElement.Params { time = 0.5f, alpha = 0, scale = 1 };
 		element.FadeIn(p);
-		// A tap ends it early.
-		for (float t = showTime; t > 0 && !Input.GetMouseButtonDown(0); t -= Time.deltaTime)
-			yield return null;
+		yield return new WaitForSeconds(showTime);
 		Shared.data.controlsTutorialViewed = true;
 		Shared.Save();
 		element.FadeOut(p);

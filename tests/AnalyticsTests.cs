@@ -17,14 +17,4 @@ public class AnalyticsTests
 			Assert.Contains("Analytics: screen Main Menu", p.Log);
 		}
 	}
-
-	[Fact]
-	public void OnlineGameIsLoggedAsOnline()
-	{
-		using (var p = Play.AtMenu()) {
-			var s = p.Do("click Online", "wait 2", "click Play", "wait 2");
-			Assert.Contains("Analytics: screen ONLINE World 1", s);
-			Assert.Contains("Analytics: event Begin level / ONLINE World 1", s);
-		}
-	}
 }

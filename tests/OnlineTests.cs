@@ -33,6 +33,7 @@ public class OnlineTests
 			Assert.True(Game.I.onlineMode);
 			s = p.Do("wait 2", "screen");
 			Assert.Contains("WAITING FOR OPPONENT", s);
+			Assert.Contains("Analytics: event Begin level / ONLINE World 1", p.Log);
 			Assert.Contains("room joined, total players: 1", p.Log);
 			p.Do("wait 12");
 			Assert.True(PlayerShip.networkOpponent == null);

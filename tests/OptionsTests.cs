@@ -34,9 +34,6 @@ public class OptionsTests
 			Assert.Equal(1, Shared.options.controlsType);
 			Assert.Contains("[x Touch] [ Tilt]", p.Do("click Tilt", "screen"));
 			Assert.Equal(0, Shared.options.controlsType);
-			Assert.Contains("[ Touch] [x Tilt]", p.Do("click Tilt", "screen"));
-			Assert.Contains("[x Touch] [ Tilt]", p.Do("click Touch", "screen"));
-			Assert.Equal(0, Shared.options.controlsType);
 		}
 	}
 

@@ -16,14 +16,14 @@ public class SavesTests
 	[Fact]
 	public void ProgressAndOptionsPersistAcrossRuns()
 	{
-		using (var p = Play.AtMenu()) {
-			p.Do("click Debug", "click Cheat", "wait 3", "click Back", "wait 2", "click Options", "wait 2", "click Arrows");
+		using (var p = Play.AtMenu(PlanetsTests.Saves("\"coins\":600"))) {
+			p.Do("click Options", "wait 2", "click Arrows", "click Back", "wait 2",
+				"click Planets", "wait 1", "click Ships", "wait 1", "swipe -300", "wait 1", "click Buy", "wait 1");
 			p.Restart();
-			var s = p.Do("wait 5", "click Options", "wait 2", "screen");
-			Assert.Equal(999999, Shared.data.coins);
-			Assert.Contains("\"1000k\"", s);
-			Assert.Contains("[ Arrows]", s);
-			Assert.DoesNotContain("EpilepsyWarningWindow", s);
+			p.Do("wait 5");
+			Assert.Equal(100, Shared.data.coins);
+			Assert.True(Shared.GetShip(1).purchased);
+			Assert.False(Shared.options.showGameplayArrows);
 		}
 	}
 

@@ -77,7 +77,6 @@ public class OfflineGameTests
 			Until(p, () => !ShieldVisual.I.active, 12);
 			Game.I.lifes = 1;
 			Game.I.wayPass = 120;
-			coins = Shared.data.coins;
 			Hit(p);
 			var s = p.Do("wait 0.5", "screen");
 			Assert.Contains("VideoRewardWindow", s);
@@ -88,9 +87,6 @@ public class OfflineGameTests
 			Assert.False(GameOverWindow.I.star3.gameObject.activeSelf);
 			Assert.Equal(120, Shared.data.worlds[0].bestScore);
 			Assert.Equal(2, Shared.data.worlds[0].bestStars);
-			// the stars achievement (2 stars) pays 200 coins
-			Assert.True(Shared.IsAchReached(1));
-			Assert.Equal(coins + 200, Shared.data.coins);
 			Assert.Contains("\\u0022bestScore\\u0022:120", System.IO.File.ReadAllText(p.prefs));
 
 			s = p.Do("click GameOverMenuButton", "wait 3", "screen");

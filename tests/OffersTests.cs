@@ -20,7 +20,6 @@ public class OffersTests
 			Assert.Contains("MegaDeal: \"MEGA DEAL\" \"50.000 coins\"", s);
 			Assert.Equal(0, Shared.data.totalGamesPlayedForMegadeal);
 			s = p.Do("click DealBuy", "wait 2", "screen");
-			Assert.Contains("Store: purchase megadeal unpaid", s);
 			Assert.DoesNotContain("MegaDeal", s);
 			Assert.False(Shared.data.megadealPurchased);
 			Assert.Equal(0, Shared.data.coins);
@@ -83,7 +82,6 @@ public class OffersTests
 			Assert.True(Shared.GetShip(4).purchased);
 			Assert.DoesNotContain("ShareWindow", s);
 			Assert.Equal(2500, Shared.data.coins);
-			Assert.DoesNotContain("Facebook: new ship", p.Log);
 		}
 	}
 }

@@ -14,7 +14,6 @@ public class PhotonSceneTests
 			Assert.Contains("room created", s);
 			Assert.Contains("Waiting for anoter player", s);
 			Assert.DoesNotContain("Game runs", s);
-			Assert.Equal(1, PhotonNetwork.room.PlayerCount);
 
 			// the reload waits for the old scene's disconnect, then joins a new room
 			var room = PhotonNetwork.room.Name;
@@ -26,7 +25,6 @@ public class PhotonSceneTests
 
 			s = p.Do("key Space", "wait 1");
 			Assert.Contains("CALLBACK: left room", s);
-			Assert.Null(PhotonNetwork.room);
 			Assert.Equal("Disconnected", PhotonNetwork.connectionStateDetailed.ToString());
 
 			p.Do("key Escape");

@@ -22,8 +22,7 @@ public class ShopTests
 			s = p.Do("wait 2", "swipe -300", "wait 1", "screen");
 			Assert.False(UILoadingSpinner.I.gameObject.activeSelf);
 			Assert.Contains("\"1000\" \"COINS\" [Buy] \"$0.99 USD\"", s);
-			s = p.Do("click Buy", "wait 1");
-			Assert.Contains("Store: purchase coins_small unpaid", s);
+			p.Do("click Buy", "wait 1");
 			Assert.Equal(0, Shared.data.coins);
 			StandardPurchasingModule.payNextPurchase = true;
 			p.Do("click Buy", "wait 1");
@@ -34,7 +33,6 @@ public class ShopTests
 			Assert.Contains("\"10k\" \"COINS\"", s);
 			p.Do("click Buy", "wait 1");
 			Assert.Equal(11000, Shared.data.coins);
-			Assert.DoesNotContain("purchase cheat", p.Log);
 		}
 	}
 

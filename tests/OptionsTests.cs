@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -34,6 +35,18 @@ public class OptionsTests
 			Assert.Equal(1, Shared.options.controlsType);
 			Assert.Contains("[x Touch] [ Tilt]", p.Do("click Tilt", "screen"));
 			Assert.Equal(0, Shared.options.controlsType);
+		}
+	}
+
+	[Fact]
+	public void SoundOffSilencesTheGamesSounds()
+	{
+		using (var p = Play.AtMenu()) {
+			p.Do("click Options", "wait 2", "click Sound", "click Back");
+			// the back button's click
+			var click = EngineHost.Live().Single(g => g.GetComponent<Sound>() != null).GetComponent<AudioSource>();
+			Assert.True(click.isPlaying);
+			Assert.Equal(0f, click.volume);
 		}
 	}
 

@@ -45,6 +45,19 @@ public class PauseTests
 	}
 
 	[Fact]
+	public void ArrowsOffHidesTheOnScreenArrows()
+	{
+		using (var p = OfflineGameTests.Started(OfflineGameTests.Prefs())) {
+			ShieldVisual.I.Activate();
+			p.Do("key Escape", "wait 1", "click ArrowsToggle", "click ContinueButton", "wait 1");
+			float x = PlayerShip.I.transform.position.x;
+			// a touch where the left arrow was moves nothing
+			p.Do("touch 180 200", "wait 0.5", "untouch");
+			Assert.Equal(x, PlayerShip.I.transform.position.x);
+		}
+	}
+
+	[Fact]
 	public void PauseShowsTheOptionsTakesOneControlsTypeAndIsRefusedDuringTheFadeAndAfterGameOver()
 	{
 		using (var p = new Play(scene: "Game", prefsJson: OfflineGameTests.Prefs(controls: 2))) {

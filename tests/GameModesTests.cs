@@ -94,6 +94,18 @@ public class GameModesTests
 	}
 
 	[Fact]
+	public void UfoLaserCostsTheShipUnderItALife()
+	{
+		using (var p = OfflineGameTests.Started(OfflineGameTests.Prefs(1))) {
+			Assert.True(UfoComes(5, false));
+			Wait(p, () => UFO.I.laser.gameObject.activeSelf, 10);
+			// the life goes while the beam burns
+			Wait(p, () => Game.I.lifes < 3, 0.4f);
+			Assert.Equal(2, Game.I.lifes);
+		}
+	}
+
+	[Fact]
 	public void ExplosiveKillsTheShipNearbyAndANebulaPullsItInAndSwallowsIt()
 	{
 		using (var p = OfflineGameTests.Started(OfflineGameTests.Prefs(0))) {

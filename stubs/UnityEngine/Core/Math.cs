@@ -133,6 +133,9 @@ namespace UnityEngine
     {
         static System.Random rng = new System.Random();
         public static void InitState(int seed) => rng = new System.Random(seed);
+        /// <summary>A saved generator: InitState starts a new one, so the saved one is left as it was.</summary>
+        public struct State { internal System.Random rng; }
+        public static State state { get => new State { rng = rng }; set => rng = value.rng; }
         /// <summary>In [min, max) for ints.</summary>
         public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
         /// <summary>In [min, max] for floats.</summary>

@@ -170,6 +170,7 @@ namespace UnityEngine
     {
         public Coroutine StartCoroutine(IEnumerator routine) => Coroutine.Start(this, routine);
         public void StopCoroutine(Coroutine routine) { routine?.Stop(); }
+        public void StopAllCoroutines() => Coroutine.StopAll(this);
         public static void print(object message) => Debug.Log(message);
     }
 }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using System.Linq;
 using System.Reflection;
+using System.Globalization;
 
 public class GoogleData : MonoBehaviour
 {
@@ -119,9 +120,10 @@ public class GoogleData : MonoBehaviour
 
 					if (!string.IsNullOrEmpty(value))
 					{
-						// Only float and int fields are written; other field types are left alone.
+						// Only float and int fields are written; other field types are left alone. The sheet
+						// writes decimals with a dot, whatever the device's locale.
 						if (field.FieldType == typeof(float))
-							field.SetValue(worldConsts, float.Parse(value));
+							field.SetValue(worldConsts, float.Parse(value, CultureInfo.InvariantCulture));
 						else
 						if (field.FieldType == typeof(int))
 							field.SetValue(worldConsts, int.Parse(value));

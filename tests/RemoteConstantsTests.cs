@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -28,6 +29,21 @@ public class RemoteConstantsTests
 			p.Do("click OK", "wait 1", "click Planets", "wait 2", "click Play", "wait 2");
 			Assert.Equal(3f, Game.I.worldConsts.speed);
 			Assert.Contains("UIStarsTutorial: \"77\"", p.Do("wait 5", "screen"));
+		}
+	}
+
+	[Fact]
+	public void DotDecimalsReadAlikeWhereTheDeviceWritesADecimalComma()
+	{
+		var culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try {
+			using (var p = new Play(tableJson: "[{\"Variable\":\"speed\",\"Default\":\"2.5\"}]")) {
+				Assert.Contains("MainMenu", p.Do("wait 1", "screen"));
+				Assert.Equal(2.5f, Consts(3).speed);
+			}
+		} finally {
+			CultureInfo.CurrentCulture = culture;
 		}
 	}
 

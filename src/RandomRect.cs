@@ -88,7 +88,9 @@ public class RandomRect : MonoBehaviour
     void Update()
     {
         quads.Clear();
-        // A fixed seed keeps the layout identical from frame to frame.
+        // A fixed seed keeps the layout identical from frame to frame; the generator's state is
+        // put back afterwards, so other scripts' randomness goes on.
+        var state = Random.state;
         Random.InitState(0);
 
         var scale = Vector3.one * .2f;
@@ -99,6 +101,7 @@ public class RandomRect : MonoBehaviour
             pos.y = Random.value * 1f;
             GetQuad(pos, Vector3.one);
         }
+        Random.state = state;
     }
 
     private void OnDrawGizmos()

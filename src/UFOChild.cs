@@ -63,11 +63,11 @@ public class UFOChild : MonoBehaviour
 			
 			dir = Vector3.Lerp(dir, tendToDir, Time.deltaTime);
 			
-			// Speed grows by 0.1 per second and is applied per frame, so the drone keeps
-			// accelerating.
-			speed += Time.deltaTime * 0.1f;
+			// Speed grows by 3 units a second, each second, and moves the drone by frame time, so it
+			// flies alike at any frame rate, as 0.1 a frame did at 30 frames a second.
+			speed += Time.deltaTime * 3f;
 			
-			pos += dir * speed;
+			pos += dir * speed * Time.deltaTime;
 			transform.position = pos;
 		}
 	}

@@ -108,6 +108,30 @@ public class GameModesTests
 	}
 
 	[Fact]
+	public void UfoDroneReachesItsTargetAsSoonAtAnyFrameRate()
+	{
+		using (var p = OfflineGameTests.Started(OfflineGameTests.Prefs(1))) {
+			Game.I.worldConsts.blocksDensity = 0;
+			Game.I.lifes = 99;
+			var flight = new float[2];
+			try {
+				for (int i = 0; i < 2; i++) {
+					EngineHost.FrameStep = i == 0 ? 1f / 30 : 1f / 120;
+					var drone = Util.CloneNoParent(UFO.I.childSource);
+					drone.transform.position = PlayerShip.I.transform.position + Vector3.up * 6;
+					drone.SetActive(true);
+					float from = Time.time;
+					Wait(p, () => drone == null, 10);
+					flight[i] = Time.time - from;
+				}
+			} finally {
+				EngineHost.FrameStep = 1f / 30;
+			}
+			Assert.InRange(flight[1], flight[0] * 0.9f, flight[0] * 1.1f);
+		}
+	}
+
+	[Fact]
 	public void ExplosiveKillsTheShipNearbyAndANebulaPullsItInAndSwallowsIt()
 	{
 		using (var p = OfflineGameTests.Started(OfflineGameTests.Prefs(0))) {

@@ -141,6 +141,8 @@ public class UIElement : MonoBehaviour
 
     private void Begin(Params parameters)
     {
+        // The rest pose is read first, as FadeIn may come before Awake on an inactive object.
+        Init();
         initialTime = parameters.time;
         time = parameters.time;
         delay = parameters.delay;
@@ -241,7 +243,7 @@ public class UIElement : MonoBehaviour
             alpha = curve.Evaluate(alpha);
         }
 
-        // Called here because FadeIn may come before Awake on an inactive object.
+        // Called here because GoToEndNow may come before Awake on an inactive object.
         Init();
 
         rtform.anchoredPosition = Vector2.Lerp(initialPos, targetPos, alpha);

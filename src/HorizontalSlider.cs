@@ -95,7 +95,7 @@ public class HorizontalSlider : MonoBehaviour
     backButton.paused = false;
     contentElement.paused = false;
 
-    if (label.isAnimating || backButton.isAnimating || UpperPanel.IsAnimating)
+    while (label.isAnimating || backButton.isAnimating || UpperPanel.IsAnimating)
       yield return null;
   }
 

@@ -52,6 +52,8 @@ public class MessageWindow : UIInitDisabled
 		};
 
 		gameObject.SetActive(true);
+		// A previous message still closing is stopped, so it cannot deactivate this one.
+		StopAllCoroutines();
 		StartCoroutine(UpdateCoroutine());
 	}
 

@@ -26,6 +26,8 @@ public class QuitWindow : UIInitDisabled
 		hideShowAnimation = new UIElement.Params{ time = 0.5f, alpha = 1, scale = 1, shiftY = -800, curve = UI.data.mainMenuButtonShowCurve};
 		bgAnimation = new UIElement.Params{ time = 0.5f, alpha = 0, scale = 1};
 		gameObject.SetActive(true);
+		// A previous opening still closing is stopped, so it cannot deactivate this one.
+		StopAllCoroutines();
 		StartCoroutine(UpdateCoroutine());
 	}
 	

@@ -62,6 +62,8 @@ public class TermsWindow : UIInitDisabled
         scroll.normalizedPosition = new Vector2(0, 1);
 
         this.gameObject.SetActive(true);
+        // A previous opening still closing is stopped, so it cannot deactivate this one.
+        StopAllCoroutines();
         StartCoroutine(UpdateCoroutine());
     }
 

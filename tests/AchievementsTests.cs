@@ -12,7 +12,7 @@ public class AchievementsTests
 			Assert.Contains("\"COINS 20\" \"Reach 20 Coins\" \"25/20\" \"100\"", s);
 			Assert.Contains("\"SCORE 300\" \"Reach 300 Score\" \"0/300\" \"300\"", s);
 
-			p.Do("click Back", "wait 1", "click Planets", "wait 1", "click Play");
+			p.Do("click Back", "wait 1.5", "click Planets", "wait 1.5", "click Play");
 			s = "";
 			for (int i = 0; i < 200 && !s.Contains("GameOverWindow"); i++) s += p.Do("wait 1", "screen");
 			for (int i = 0; i < 12; i++) s += p.Do("wait 1", "screen");

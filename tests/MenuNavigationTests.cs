@@ -22,7 +22,12 @@ public class MenuNavigationTests
 	public void EscapeDuringATransitionIsIgnored()
 	{
 		using (var p = Play.AtMenu()) {
-			var s = p.Do("click Planets", "wait 2", "click Ships", "wait 2", "key Escape", "key Escape", "wait 2", "screen");
+			// the planets menu has come in and still fades in
+			p.Do("click Planets");
+			OfflineGameTests.Until(p, () => PlanetsMenu.I.gameObject.activeSelf, 2);
+			Assert.DoesNotContain("MainMenu", p.Do("wait 0.1", "key Escape", "wait 2", "screen"));
+
+			var s = p.Do("click Ships", "wait 2", "key Escape", "key Escape", "wait 2", "screen");
 			Assert.Contains("PlanetsMenu", s);
 			Assert.DoesNotContain("MainMenu", s);
 		}

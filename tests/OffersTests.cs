@@ -14,7 +14,7 @@ public class OffersTests
 	public void MegadealAfterFiveGamesAnswersUnpaidAndOnceBoughtNeverShows()
 	{
 		using (var p = Play.AtMenu(PlanetsTests.Saves("\"totalGamesPlayedForMegadeal\":3"))) {
-			p.Do("click Planets", "wait 1");
+			p.Do("click Planets", "wait 1.5");
 			Assert.DoesNotContain("MegaDeal", Trip(p));
 			var s = Trip(p);
 			Assert.Contains("MegaDeal: \"MEGA DEAL\" \"50.000 coins\" \"4.99 USD\" \"9.99 USD\"", s);
@@ -37,7 +37,7 @@ public class OffersTests
 	public void LikeWindowAfterTenGamesCloseSkipsThisRunOkNeverAsksAgain()
 	{
 		using (var p = Play.AtMenu(PlanetsTests.Saves("\"totalGamesPlayedForLikeWindow\":9,\"megadealPurchased\":true"))) {
-			p.Do("click Planets", "wait 1");
+			p.Do("click Planets", "wait 1.5");
 			Assert.Contains("LikeWindow", Trip(p));
 			Assert.Equal(0, Shared.data.totalGamesPlayedForLikeWindow);
 			Assert.DoesNotContain("LikeWindow", p.Do("click Close", "wait 2", "screen"));
@@ -46,7 +46,7 @@ public class OffersTests
 
 			// a new run asks again; OK opens the store page, and then never again
 			p.Restart();
-			p.Do("wait 5", "click Planets", "wait 1");
+			p.Do("wait 5", "click Planets", "wait 1.5");
 			Shared.data.totalGamesPlayedForLikeWindow = 9;
 			Assert.Contains("LikeWindow", Trip(p));
 			var s = p.Do("click OK", "wait 2", "screen");
@@ -70,7 +70,7 @@ public class OffersTests
 			Assert.DoesNotContain("ShareWindow", s);
 
 			// a new ship: close gives nothing and sends nothing
-			s = p.Do("click Ships", "wait 1", "swipe -300", "wait 1", "click Buy", "wait 1", "screen");
+			s = p.Do("click Ships", "wait 1.5", "swipe -300", "wait 1", "click Buy", "wait 1", "screen");
 			Assert.Contains("ShareWindow", s);
 			s = p.Do("click Close", "wait 2");
 			Assert.Equal(5500, Shared.data.coins);

@@ -40,7 +40,7 @@ public class OfflineGameTests
 	{
 		UnityEngine.Random.InitState(3);
 		using (var p = Play.AtMenu()) {
-			p.Do("click Planets", "wait 1", "click Play");
+			p.Do("click Planets", "wait 1.5", "click Play");
 			Until(p, () => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Game", 2);
 			Assert.True(UIFadeToBlack.I.gameObject.activeSelf);
 			Until(p, () => p.Screen().Contains("HOLD LEFT OR RIGHT"), 2);

@@ -12,7 +12,7 @@ public class OnlineTests
 	{
 		UnityEngine.Random.InitState(7);
 		var p = Play.AtMenu();
-		p.Do("click Online", "wait 1", "click Play");
+		p.Do("click Online", "wait 1.5", "click Play");
 		OfflineGameTests.Until(p, () => Scene == "Game", 2);
 		OfflineGameTests.Until(p, () => Game.I.controlsEnabled, 25);
 		return p;
@@ -27,6 +27,11 @@ public class OnlineTests
 			s = p.Do("internet off", "click Play", "wait 1", "screen");
 			Assert.Contains("No internet connection available", s);
 			Assert.Equal("Menu", Scene);
+			// shown again while it closes: it stays, and closes and shows again after
+			s = p.Do("click Close", "wait 0.2", "click Play", "wait 1", "screen");
+			Assert.Contains("No internet connection available", s);
+			s = p.Do("click Close", "wait 1", "click Play", "wait 1", "screen");
+			Assert.Contains("No internet connection available", s);
 
 			p.Do("internet on", "click Close", "wait 1", "click Play");
 			OfflineGameTests.Until(p, () => Scene == "Game", 2);
@@ -44,7 +49,7 @@ public class OnlineTests
 			Assert.Equal(3, Game.I.opponentLifes);
 
 			// the top panel shows the bot's lives, falling as it is hit; the bot dies: win, coins and wins +1
-			Assert.Matches("UITopPanel: \"\\d+\" \"\\d\" \"3\"", p.Screen());
+			Assert.Matches("UITopPanel: \"\\d+\" \"\\d\" \"3\"", p.Do("wait 0.1", "screen"));
 			p.Do("key Q", "wait 2.5");
 			Assert.Matches("UITopPanel: \"\\d+\" \"\\d\" \"2\"", p.Screen());
 			for (int i = 0; i < 2; i++) p.Do("key Q", "wait 2.5");

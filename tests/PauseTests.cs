@@ -9,7 +9,7 @@ public class PauseTests
 	public void EscapeOrThePauseButtonStopsTimeContinueResumesAndMenuLeavesForANewGame()
 	{
 		using (var p = Play.AtMenu()) {
-			p.Do("click Planets", "wait 1", "click Play");
+			p.Do("click Planets", "wait 1.5", "click Play");
 			OfflineGameTests.Until(p, () => Game.I != null && Game.I.incrementScore, 16);
 			var s = p.Do("key Escape", "wait 1", "screen");
 			Assert.Equal(0, Time.timeScale);

@@ -8,8 +8,6 @@ public class PhotonSceneTests
 	public void ConnectsMakesRoomAndWaitsThenQReloadsSpaceLeavesEscapeQuits()
 	{
 		using (var p = new Play(scene: "Photon")) {
-			// PunPlayer's wait reads the room after Space has left it: its own code, as it is
-			p.exceptionsAllowed = true;
 			var s = p.Do("wait 1");
 			Assert.Contains("room created", s);
 			Assert.Contains("Waiting for anoter player", s);

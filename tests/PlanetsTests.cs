@@ -51,7 +51,7 @@ public class PlanetsTests
 	public void LockedWorldStaysShutAndTooFewCoinsBuyNothing()
 	{
 		using (var p = Play.AtMenu(Saves("\"coins\":999,\"worlds\":[{\"id\":0,\"bestStars\":2}]"))) {
-			var s = p.Do("click Planets", "wait 1", "swipe -300", "wait 1", "screen");
+			var s = p.Do("click Planets", "wait 1.5", "swipe -300", "wait 1", "screen");
 			Assert.Contains("\"VENUS\" \"GET 3 STARS ON MERCURY\" [Ships]", s);
 			Assert.DoesNotContain("ShareWindow", s);
 			Assert.False(Shared.GetWorld(1).opened);

@@ -18,7 +18,7 @@ public class SavesTests
 	{
 		using (var p = Play.AtMenu(PlanetsTests.Saves("\"coins\":600"))) {
 			p.Do("click Options", "wait 2", "click Arrows", "click Back", "wait 2",
-				"click Planets", "wait 1", "click Ships", "wait 1", "swipe -300", "wait 1", "click Buy", "wait 1");
+				"click Planets", "wait 1.5", "click Ships", "wait 1.5", "swipe -300", "wait 1", "click Buy", "wait 1");
 			p.Restart();
 			p.Do("wait 5");
 			Assert.Equal(100, Shared.data.coins);

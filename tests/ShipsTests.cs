@@ -7,7 +7,7 @@ public class ShipsTests
 	public void BoughtAndSelectedShipFliesTheNextGame()
 	{
 		using (var p = Play.AtMenu(PlanetsTests.Saves("\"coins\":600"))) {
-			var s = p.Do("click Planets", "wait 1", "click Ships", "wait 1", "screen");
+			var s = p.Do("click Planets", "wait 1.5", "click Ships", "wait 1", "screen");
 			Assert.Contains("\"SHIP 0\" \"SELECTED\"", s);
 			s = p.Do("swipe -300", "wait 1", "screen");
 			Assert.Contains("\"SHIP 1\" [Buy] \"BUY\" \"500\"", s);
@@ -22,7 +22,7 @@ public class ShipsTests
 			s = p.Do("swipe 300", "wait 1", "screen");
 			Assert.Contains("\"SHIP 0\" [Select]", s);
 
-			p.Do("click Back", "wait 1", "click Play", "wait 3");
+			p.Do("click Back", "wait 1.5", "click Play", "wait 3");
 			Assert.Equal(1, Game.I.currentShipId);
 			Assert.Equal("Ship 1", PlayerShip.I.shipNameForAnalytics);
 		}
@@ -32,7 +32,7 @@ public class ShipsTests
 	public void ShipsLockByStarsOrAchievementAndNeedTheirPrice()
 	{
 		using (var p = Play.AtMenu(PlanetsTests.Saves("\"coins\":1000,\"worlds\":[{\"id\":0,\"bestStars\":2}]"))) {
-			var s = p.Do("click Planets", "wait 1", "click Ships", "wait 1", "swipe -300", "swipe -300", "wait 1", "screen");
+			var s = p.Do("click Planets", "wait 1.5", "click Ships", "wait 1.5", "swipe -300", "swipe -300", "wait 1", "screen");
 			Assert.Contains("\"GET 3 STARS ON MERCURY\"", s);
 			Assert.DoesNotContain("SHIP 2", s);
 			Assert.DoesNotContain("Select", s);
@@ -45,7 +45,7 @@ public class ShipsTests
 		}
 		// 3 stars on the first world and the first achievement lift the locks
 		using (var p = Play.AtMenu(PlanetsTests.Saves("\"worlds\":[{\"id\":0,\"bestStars\":3}],\"reachedAchievements\":[{\"id\":0}]"))) {
-			var s = p.Do("click Planets", "wait 1", "click Close", "click Ships", "wait 1", "swipe -300", "swipe -300", "wait 1", "screen");
+			var s = p.Do("click Planets", "wait 1.5", "click Close", "click Ships", "wait 1.5", "swipe -300", "swipe -300", "wait 1", "screen");
 			Assert.Contains("\"SHIP 2\"", s);
 			Assert.DoesNotContain("GET 3 STARS", s);
 			s = p.Do("swipe -300", "wait 1", "screen");

@@ -51,7 +51,7 @@ public class ShopTests
 			s = p.Do("click Watch", "wait 1");
 			Assert.Contains("Watch does not take a click", s);
 			// the card built again (menu reopened) still knows today's view
-			s = p.Do("click Back", "wait 1", "click Shop", "wait 2", "screen");
+			s = p.Do("click Back", "wait 1.5", "click Shop", "wait 2", "screen");
 			Assert.Contains("[Watch (off)]", s);
 			Assert.Equal(550, Shared.data.coins);
 			Assert.Equal(1, Shared.data.videoViewed);

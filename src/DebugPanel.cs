@@ -48,14 +48,28 @@ public class DebugPanel : UIInitDisabled
 	}
 	public void ShowBanner()
 	{
-		// Each call adds the handlers again. The loaded handler shows the rewarded video as soon
-		// as it arrives.
+		// Handlers of an earlier call are taken off first, so each call adds them once. The loaded
+		// handler shows the rewarded video as soon as it arrives.
 		GoogleMobileAd.Init ();
+		RemoveHandlers();
 		SA.Common.Pattern.Singleton<AndroidAdMobController>.Instance.OnRewardedVideoLoaded += OnInterstisialsLoaded;
 		SA.Common.Pattern.Singleton<AndroidAdMobController>.Instance.OnRewardedVideoAdClosed += OnInterstisialsClosed;
 		SA.Common.Pattern.Singleton<AndroidAdMobController>.Instance.OnRewardedVideoAdFailedToLoad+= OnFail;
 		SA.Common.Pattern.Singleton<AndroidAdMobController>.Instance.LoadRewardedVideo();
 
+	}
+
+	// The controller outlives the scene, so a destroyed panel takes its handlers off.
+	void OnDestroy()
+	{
+		RemoveHandlers();
+	}
+
+	void RemoveHandlers()
+	{
+		SA.Common.Pattern.Singleton<AndroidAdMobController>.Instance.OnRewardedVideoLoaded -= OnInterstisialsLoaded;
+		SA.Common.Pattern.Singleton<AndroidAdMobController>.Instance.OnRewardedVideoAdClosed -= OnInterstisialsClosed;
+		SA.Common.Pattern.Singleton<AndroidAdMobController>.Instance.OnRewardedVideoAdFailedToLoad -= OnFail;
 	}
 
 	void OnFail(int code)

@@ -323,9 +323,9 @@ public class Game : MonoBehaviour {
 	}
 
 	void Update () {
-		// Checked every frame while offline, so the lost-connection coroutine can be started more
-		// than once.
-		if (onlineMode && Application.internetReachability == NetworkReachability.NotReachable) {
+		// Checked every frame while offline; the message it shows marks the lost-connection
+		// coroutine as started, so it starts once.
+		if (onlineMode && !NetworkGame.I.lostConnectionMessage.activeSelf && Application.internetReachability == NetworkReachability.NotReachable) {
 			controlsEnabled = false;
 			StartCoroutine(LostConnection());
 		}
@@ -520,8 +520,8 @@ public class Game : MonoBehaviour {
 		}
 		world.bestStars = Mathf.Max(world.bestStars, stars);
 
-		// World is written back before the online win fields are set, so lastWin and winsOnline
-		// changes made after this line are not in the stored copy.
+		// World is the entry of Shared.data.worlds itself, so lastWin and winsOnline set below are
+		// saved with it.
 		Shared.data.worlds[currentWorldId] = world;
 		Shared.data.maxStarsCollected = Mathf.Max(Shared.data.maxStarsCollected, stars);
 		Shared.data.maxScorePerLevel = Mathf.Max(Shared.data.maxScorePerLevel, score);

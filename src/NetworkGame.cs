@@ -119,7 +119,8 @@ public class NetworkGame : MonoBehaviour, IPunCallbacks
             // A GUID name makes the new room unique, so JoinOrCreateRoom always creates here
             // rather than joining a stranger's room.
             PhotonNetwork.JoinOrCreateRoom(String.Empty + Guid.NewGuid(), opts, TypedLobby.Default);
-            while (!joinedRoom)
+            // A failed create or join ends the wait; WaitAnotherPlayer then hands over to the bot.
+            while (!joinedRoom && !failedToConnect)
                 yield return null;
         }
     }
@@ -709,12 +710,14 @@ public class NetworkGame : MonoBehaviour, IPunCallbacks
     {
         print("failed to create room");
         print(codeAndMsg[1] as string);
+        failedToConnect = true;
     }
 
     public void OnPhotonJoinRoomFailed(object[] codeAndMsg)
     {
         print("failed to join room");
         print(codeAndMsg[1] as string);
+        failedToConnect = true;
     }
 
     public void OnCreatedRoom()

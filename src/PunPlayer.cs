@@ -90,7 +90,8 @@ public class PunPlayer : MonoBehaviour, IPunCallbacks
         {
             print("Waiting for anoter player");
 
-            while (PhotonNetwork.room.PlayerCount < 2)
+            // Space leaves the room while waiting, which ends the wait.
+            while (joinedRoom && PhotonNetwork.room.PlayerCount < 2)
                 yield return null;
         }
     }
@@ -197,6 +198,9 @@ public class PunPlayer : MonoBehaviour, IPunCallbacks
 
     public void OnPhotonCreateRoomFailed(object[] codeAndMsg)
     {
+        // Ends the session's wait for the room; Q tries again.
+        print("failed to create room");
+        StopAllCoroutines();
     }
 
     public void OnPhotonJoinRoomFailed(object[] codeAndMsg)
@@ -204,6 +208,8 @@ public class PunPlayer : MonoBehaviour, IPunCallbacks
         print("failed to join room");
         print(codeAndMsg[0] as string);
         print(codeAndMsg[1] as string);
+        // Ends the session's wait for the room; Q tries again.
+        StopAllCoroutines();
     }
 
     public void OnCreatedRoom()
@@ -221,6 +227,9 @@ public class PunPlayer : MonoBehaviour, IPunCallbacks
 
     public void OnFailedToConnectToPhoton(DisconnectCause cause)
     {
+        // Ends the session's wait for the master server; Q tries again.
+        print("failed to connect: " + cause);
+        StopAllCoroutines();
     }
 
     public void OnConnectionFail(DisconnectCause cause)

@@ -71,7 +71,7 @@ public class UIHSShopItem : MonoBehaviour {
 
     void Update() {
         if (data.isVideo && !viewedRoot.activeSelf) {
-            if (Advertisement.IsReady(string.Empty)) {
+            if (Advertisement.IsReady("rewardedVideo")) {
                 videoMessage.text = "Check out the video above, then click below";
             } else {
                 videoMessage.text = "Video is loading...";

@@ -67,12 +67,12 @@ public class Background : MonoBehaviour
 		
 		float xPos = Random.Range(-spawnOut, spawnOut);
 		
-		GameObject obj = Game.I.worldData.PlacePlanet(new Vector3(xPos, yPos, 0));
+		GameObject planet = Game.I.worldData.PlacePlanet(new Vector3(xPos, yPos, 0));
 		
 		// worldData.PlacePlanet may return nothing; only real objects are tracked and scrolled.
-		if (obj)
+		if (planet)
 		{
-			planets.Add(obj.transform);
+			planets.Add(planet.transform);
 		}
 
 		return yPos;

@@ -58,10 +58,10 @@ public class Bot : MonoBehaviour
 	{
 		var pos = PlayerShip.networkOpponent.transform.position;
 
-		float left = x - pos.x;
-		left = Mathf.Clamp(left, -1, 1);
+		float steer = x - pos.x;
+		steer = Mathf.Clamp(steer, -1, 1);
 
-		move.x = Game.I.PlayerSideSpeed(move.x, left);
+		move.x = Game.I.PlayerSideSpeed(move.x, steer);
 
 		pos.x += move.x * Time.deltaTime * Game.I.worldData.consts.shiftSpeed;
 
@@ -105,11 +105,11 @@ public class Bot : MonoBehaviour
 		{
 				if (ExplosiveObstacle.nearest != null)
 				{
-					var nearest = ExplosiveObstacle.nearest.transform.position.x;
+					var nearestX = ExplosiveObstacle.nearest.transform.position.x;
 					// Target is on the opposite side of centre from the explosive, at 0.5 plus 0.2
 					// × Util.Rand(x) of the distance to the screen side.
-					float sign = -Mathf.Sign(nearest);
-					safePlace = Game.GetDistanceToScreenSide() * (0.5f + Util.Rand(nearest) * 0.2f) * sign;
+					float sign = -Mathf.Sign(nearestX);
+					safePlace = Game.GetDistanceToScreenSide() * (0.5f + Util.Rand(nearestX) * 0.2f) * sign;
 
 					pos = FolowXUpdate(pos, safePlace);
 				} else

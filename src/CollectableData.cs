@@ -16,7 +16,7 @@ public class CollectableData : ScriptableObject
 	public GameObject Spawn(Vector3 pos)
 	{
 		// The prefab must carry a Collectable component.
-		GameObject obj = UnityEngine.Object.Instantiate(prefab, pos, Quaternion.identity) as GameObject;
+		GameObject obj = UnityEngine.Object.Instantiate(prefab, pos, Quaternion.identity);
 		Collectable c = obj.GetComponent<Collectable>();
 		c.Init (this);
 
@@ -35,7 +35,7 @@ public class CollectableData : ScriptableObject
 	/// </summary>
 	public GameObject SpawnNebula(Vector3 pos)
 	{
-		GameObject obj = UnityEngine.Object.Instantiate(prefab, pos, Quaternion.identity) as GameObject;
+		GameObject obj = UnityEngine.Object.Instantiate(prefab, pos, Quaternion.identity);
 		Collectable c = obj.GetComponent<Collectable>();
 		c.Init (this);
 

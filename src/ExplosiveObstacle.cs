@@ -72,9 +72,9 @@ public class ExplosiveObstacle : Entity {
         {
             // Radius 1.61 around the mine. The player is checked and killed only when no shield is
             // up.
-            Collider2D[] obsOverlay = Physics2D.OverlapCircleAll(transform.position, 1.61f);
+            Collider2D[] hits = Physics2D.OverlapCircleAll(transform.position, 1.61f);
 
-            foreach(Collider2D c in obsOverlay)
+            foreach(Collider2D c in hits)
             {
                 if(c == PlayerShip.I.collider)
                 {

@@ -254,10 +254,7 @@ public class Game : MonoBehaviour {
 			yield return null;
 		}
 
-		Vector3 pos = playerTransform.position;
-		pos = Camera.main.WorldToScreenPoint(pos);
-
-		DropDistortion.Add(pos);
+		DropDistortion.Add(Camera.main.WorldToScreenPoint(playerTransform.position));
 
 		time = 0;
 		maxTime = 0.5f;
@@ -343,59 +340,57 @@ public class Game : MonoBehaviour {
 				wayPass += GetFullSpeed() * Time.deltaTime * (X100Mode.active ? 10 : 1);
 			}
 
-			float op = 0;
+			float steer = 0;
 			
-			Vector3 pos = playerTransform.position;
-
 			switch (Shared.options.controlsType) {
 				case 0:
-					op -= (Input.GetKey(KeyCode.A) || Input.GetKey(KeyCode.LeftArrow) || UILeftButton.I.pressed) ? 1 : 0;
-					op += (Input.GetKey(KeyCode.D) || Input.GetKey(KeyCode.RightArrow) || UIRightButton.I.pressed) ? 1 : 0;
+					steer -= (Input.GetKey(KeyCode.A) || Input.GetKey(KeyCode.LeftArrow) || UILeftButton.I.pressed) ? 1 : 0;
+					steer += (Input.GetKey(KeyCode.D) || Input.GetKey(KeyCode.RightArrow) || UIRightButton.I.pressed) ? 1 : 0;
 					break;
 				case 1: 
 					// Tilt is amplified 4x, so a quarter of full tilt already gives full steering.
-					op += Mathf.Clamp(Input.acceleration.x * 4, -1, 1);
+					steer += Mathf.Clamp(Input.acceleration.x * 4, -1, 1);
 					break;
 				case 2:
 					if (SwipeControls.I.pressed) {
-						float tempX = playerTransform.position.x;
+						float shipX = playerTransform.position.x;
 						float targetX = SwipeControls.I.pos.x;
 						if (inverseXY) {
-							tempX = -tempX;
+							shipX = -shipX;
 						}
 						// Swipe steers toward the finger; the clamp caps the command at full
 						// speed, so small offsets give proportional steering.
-						op += Mathf.Clamp(targetX - tempX, -1, 1);
+						steer += Mathf.Clamp(targetX - shipX, -1, 1);
 					}
 					break;
 			}
 
 			if (inverseXY) {
-				op = -op;
+				steer = -steer;
 			}
-			move.x = PlayerSideSpeed(move.x, op);
-			Vector3 tp = playerTransform.position;
-			tp.x += move.x * Time.deltaTime * worldData.consts.shiftSpeed;
+			move.x = PlayerSideSpeed(move.x, steer);
+			Vector3 newPos = playerTransform.position;
+			newPos.x += move.x * Time.deltaTime * worldData.consts.shiftSpeed;
 
 			// Nebula gravity pushes sideways on its own, regardless of player input.
 			float sideGravity = Nebulas.I.gravity.x;
-			tp.x += sideGravity * Time.deltaTime;
+			newPos.x += sideGravity * Time.deltaTime;
 
 			float distToSideLimit = GetDistanceToSideLimit();
-			tp.x = Mathf.Clamp(tp.x, -distToSideLimit, distToSideLimit);
+			newPos.x = Mathf.Clamp(newPos.x, -distToSideLimit, distToSideLimit);
 
 			// проверка зеркального режима
 			if (mirrorMode) {
 				// Crossing the centre in mirror mode reflects the position and velocity and flips
 				// control direction, so the ship seems to bounce off the midline.
-				if (tp.x < 0) {
+				if (newPos.x < 0) {
 					inverseXY = !inverseXY;
-					tp.x = -tp.x;
+					newPos.x = -newPos.x;
 					move.x = -move.x;
 				}
 			}
 
-			playerTransform.position = tp;
+			playerTransform.position = newPos;
 		}
 
 		if (Input.GetKeyDown(KeyCode.Escape)) {

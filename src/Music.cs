@@ -47,7 +47,7 @@ public class Music : MonoBehaviour
     /// Fade level for track changes, stepped by FadeOut and FadeIn at unscaled time, so a full fade
     /// takes about one second even while the game is paused.
     /// </summary>
-    float fadeInVolume = 1;
+    float fadeVolume = 1;
 
     static void Init()
     {
@@ -185,9 +185,9 @@ public class Music : MonoBehaviour
 
     IEnumerator FadeOut()
     {
-        while (fadeInVolume > 0)
+        while (fadeVolume > 0)
         {
-            fadeInVolume -= Time.unscaledDeltaTime;
+            fadeVolume -= Time.unscaledDeltaTime;
             yield return null;
         }
     }
@@ -195,9 +195,9 @@ public class Music : MonoBehaviour
 
     IEnumerator FadeIn()
     {
-        while (fadeInVolume < 1)
+        while (fadeVolume < 1)
         {
-            fadeInVolume += Time.unscaledDeltaTime;
+            fadeVolume += Time.unscaledDeltaTime;
             yield return null;
         }
     }
@@ -206,7 +206,7 @@ public class Music : MonoBehaviour
     {
         muteVolume = LinearLerpUtilites.LinearLerp(muteVolume, Shared.options.enableMusic ? 1 : 0, Time.unscaledDeltaTime);
         // Fades only affect the music source; the interactive clip follows just the mute setting.
-        source.volume = muteVolume * fadeInVolume * musicMaxVolume;
+        source.volume = muteVolume * fadeVolume * musicMaxVolume;
         interactiveSource.volume = muteVolume * musicMaxVolume;
     }
 }

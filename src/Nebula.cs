@@ -18,15 +18,15 @@ public class Nebula : Entity
         {
             Vector3 pos = transform.position;
             pos += Quaternion.AngleAxis(angleStep * j + UnityEngine.Random.Range(-angleStep / 4f, angleStep / 4f), Vector3.forward) * Vector3.up * UnityEngine.Random.Range(1f, 2f);
-            var g = Game.I.data.coins.SpawnNebula(pos);
-            attachedLoot.Add(g.GetComponent<Collectable>());
-            Rigidbody2D body = g.GetComponent<Rigidbody2D>();
+            var loot = Game.I.data.coins.SpawnNebula(pos);
+            attachedLoot.Add(loot.GetComponent<Collectable>());
+            Rigidbody2D lootBody = loot.GetComponent<Rigidbody2D>();
             // Kinematic and parented to the visual, so the loot orbits with its rotation instead
             // of being simulated.
-            body.isKinematic = true;
-            body.sleepMode = RigidbodySleepMode2D.StartAsleep;
-            body.interpolation = RigidbodyInterpolation2D.None;
-            g.transform.parent = nebulaVisual;
+            lootBody.isKinematic = true;
+            lootBody.sleepMode = RigidbodySleepMode2D.StartAsleep;
+            lootBody.interpolation = RigidbodyInterpolation2D.None;
+            loot.transform.parent = nebulaVisual;
         }
 
         Nebulas.I.Register(this);
@@ -83,9 +83,7 @@ public class Nebula : Entity
             dir = transform.position - visual.transform.position;
             float dist = dir.magnitude;
 
-            bool end = dist < 0.01f;
-
-            if (end)
+            if (dist < 0.01f)
             {
                 break;
             }

@@ -30,8 +30,8 @@ public class Nebulas : MonoBehaviour {
     /// </summary>
     public static Nebula GetNearest(float x)
     {
-        Nebula near = null;
-        float dist = float.PositiveInfinity;
+        Nebula nearest = null;
+        float lowestY = float.PositiveInfinity;
 
         foreach (var n in I.nebulas)
         {
@@ -40,15 +40,15 @@ public class Nebulas : MonoBehaviour {
 
             if (y < BecameVisibleLine.y)
             {
-                if (y < dist)
+                if (y < lowestY)
                 {
-                    near = n;
-                    dist = y;
+                    nearest = n;
+                    lowestY = y;
                 }
             }
         }
 
-        return near;
+        return nearest;
     }
 
 

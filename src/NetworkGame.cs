@@ -38,7 +38,7 @@ public class NetworkGame : MonoBehaviour, IPunCallbacks
 
     private Vector3 prevPosition;
     private float prevTime;
-    private float deltaTime;
+    private float elapsedMoveTime;
     private float moveTime;
 
     private Vector3 dir = Vector3.zero;
@@ -247,19 +247,19 @@ public class NetworkGame : MonoBehaviour, IPunCallbacks
             // seen therefore lags by one interval.
             moveTime = Time.time - prevTime;
             prevTime = Time.time;
-            deltaTime = 0;
+            elapsedMoveTime = 0;
         }
     }
     void UpdateOpponent()
     {
         // Clamping stops at the target once moveTime has passed instead of overshooting. A
         // moveTime of zero gives NaN, which the IsNaN check below discards.
-        deltaTime = Mathf.Clamp(deltaTime + Time.deltaTime, 0, moveTime);
-        var a = deltaTime / moveTime;
-        var np = prevPosition + (dir * a);
+        elapsedMoveTime = Mathf.Clamp(elapsedMoveTime + Time.deltaTime, 0, moveTime);
+        var progress = elapsedMoveTime / moveTime;
+        var newPos = prevPosition + (dir * progress);
 
-        if (!Util.IsNaN(np))
-            PlayerShip.networkOpponent.transform.position = np;
+        if (!Util.IsNaN(newPos))
+            PlayerShip.networkOpponent.transform.position = newPos;
     }
 
     void Update()
@@ -502,8 +502,8 @@ public class NetworkGame : MonoBehaviour, IPunCallbacks
     /// </summary>
     private static bool IsKnownObstacleId(int id)
     {
-        var obstacles = (ICollection)Game.I.data.obstacles;
-        return obstacles != null && id >= 0 && id < obstacles.Count;
+        var obstacles = Game.I.data.obstacles;
+        return obstacles != null && id >= 0 && id < obstacles.Length;
     }
 
     [PunRPC]
@@ -525,9 +525,7 @@ public class NetworkGame : MonoBehaviour, IPunCallbacks
         if (!IsKnownObstacleId(id))
             return;
         var data = Game.I.data.obstacles[id];
-        var result = data.Place(pos);
-        var o = result.GetComponent<ObstacleWarp5>();
-        o.InitSideMovement(dir);
+        data.Place(pos).GetComponent<ObstacleWarp5>().InitSideMovement(dir);
     }
 
     public static void BlinkShip()

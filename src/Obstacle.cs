@@ -24,11 +24,11 @@ public class Obstacle : Entity
             StartAsMovable();
         }
 
-        Sprite visualSprite_ = data.GetVisualSprite();
+        Sprite sprite = data.GetVisualSprite();
 
         // A null sprite keeps the prefab's sprite.
-        if(visualSprite_ != null)
-            visualSprite.sprite = visualSprite_;
+        if(sprite != null)
+            visualSprite.sprite = sprite;
 
         if(Game.I.warpMode && data.changeSpritesInWarp)
         {

@@ -49,7 +49,7 @@ public class ObstacleData : ScriptableObject
 				(Vector3 npos) => { pos = npos; }
 			))
 			{
-				GameObject go = (GameObject)Instantiate(this.prefab, pos, Quaternion.identity);
+				GameObject go = Instantiate(this.prefab, pos, Quaternion.identity);
 				go.SetActive(true);
 
 				// Kept visible and sent to the opponent with probability fillRate. At a density of
@@ -73,7 +73,7 @@ public class ObstacleData : ScriptableObject
 
 	public virtual GameObject Place(Vector3 pos)
 	{
-		GameObject go = (GameObject)Instantiate(this.prefab, pos, Quaternion.identity);
+		GameObject go = Instantiate(this.prefab, pos, Quaternion.identity);
 		go.SetActive(true);
 
 		NetworkGame.PlaceObstacle(this.id, pos);
@@ -84,7 +84,7 @@ public class ObstacleData : ScriptableObject
 
 	public virtual GameObject Place5(Vector3 pos, float dir)
 	{
-		GameObject go = (GameObject)Instantiate(this.prefab, pos, Quaternion.identity);
+		GameObject go = Instantiate(this.prefab, pos, Quaternion.identity);
 		go.SetActive(true);
 		
 		NetworkGame.PlaceObstacle5(this.id, pos, dir);
@@ -95,7 +95,7 @@ public class ObstacleData : ScriptableObject
 
 	public virtual void PlaceOnClient(Vector3 pos)
 	{
-		GameObject go = (GameObject)Instantiate(this.prefab, pos, Quaternion.identity);
+		GameObject go = Instantiate(this.prefab, pos, Quaternion.identity);
 		go.SetActive(true);
 	}
 }

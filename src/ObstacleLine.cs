@@ -25,7 +25,7 @@ public class ObstacleLine : MonoBehaviour
 			sourceUvs = new Vector2[7 * 4];
 			sourceInds = new int[7 * 6];
 
-			Vector2 size = scale / 2f;
+			Vector2 halfSize = scale / 2f;
 
 			for (int i = -3; i <= 3; i++)
 			{
@@ -36,10 +36,10 @@ public class ObstacleLine : MonoBehaviour
 
 				Vector3 pos = Vector3.zero;
 
-				sourceVerts[vi1] = pos + new Vector3(-1f * size.x, 1f * size.y, 0f);
-				sourceVerts[vi2] = pos + new Vector3(1f * size.x, 1f * size.y, 0f);
-				sourceVerts[vi3] = pos + new Vector3(1f * size.x, -1f * size.y, 0f);
-				sourceVerts[vi4] = pos + new Vector3(-1f * size.x, -1f * size.y, 0f);
+				sourceVerts[vi1] = pos + new Vector3(-1f * halfSize.x, 1f * halfSize.y, 0f);
+				sourceVerts[vi2] = pos + new Vector3(1f * halfSize.x, 1f * halfSize.y, 0f);
+				sourceVerts[vi3] = pos + new Vector3(1f * halfSize.x, -1f * halfSize.y, 0f);
+				sourceVerts[vi4] = pos + new Vector3(-1f * halfSize.x, -1f * halfSize.y, 0f);
 
 				sourceUvs[vi1] = new Vector2(0f, 0f);
 				sourceUvs[vi2] = new Vector2(1f, 0f);
@@ -67,7 +67,7 @@ public class ObstacleLine : MonoBehaviour
 	void Start()
 	{
 		// Each line works on its own copy, so its jitter never touches the shared template.
-		mesh = (Mesh)Instantiate(sourceMesh);
+		mesh = Instantiate(sourceMesh);
 		MeshFilter meshFilter = GetComponent<MeshFilter>();
 		meshFilter.sharedMesh = mesh;
 

@@ -89,18 +89,18 @@ public class Pathfinding : MonoBehaviour
 
 	public void ExplosiveActiveAt(float explosiveX)
 	{
-		float xLimit = Game.GetDistanceToScreenSide();
+		float targetX = Game.GetDistanceToScreenSide();
 		// The target is half the side distance plus a random share scaled by 0.2. It is placed on
 		// the side opposite the explosive.
-		xLimit = xLimit * 0.5f + Util.Rand(xLimit) * 0.2f;
+		targetX = targetX * 0.5f + Util.Rand(targetX) * 0.2f;
 
 		if (explosiveX > 0f)
-			xLimit = -xLimit;
+			targetX = -targetX;
 
 		foreach (Waypoint waypoint in waypoints)
 		{
 			// Lerp is scaled by deltaTime, so this is meant to be called once per frame.
-			waypoint.pos.x = Mathf.Lerp(waypoint.pos.x, xLimit, Time.deltaTime * 4f);
+			waypoint.pos.x = Mathf.Lerp(waypoint.pos.x, targetX, Time.deltaTime * 4f);
 		}
 	}
 }

@@ -31,7 +31,7 @@ public class PlayerShip : MonoBehaviour
 	{
 		// The prefab path is "Ships/PlayerShip" followed by the id.
 		GameObject prefab = Resources.Load("Ships/PlayerShip" + id) as GameObject;
-		GameObject go = (GameObject)Instantiate(prefab);
+		GameObject go = Instantiate(prefab);
 		return go.GetComponent<PlayerShip>();
 	}
 
@@ -51,7 +51,7 @@ public class PlayerShip : MonoBehaviour
 			{
 				// A network opponent loses its collider entirely. A bot keeps its collider as a
 				// trigger, so it still hits obstacles.
-				Collider2D collider = GetComponent<Collider2D>(); Destroy(collider);
+				Destroy(GetComponent<Collider2D>());
 			}
 			else
             {
@@ -60,7 +60,7 @@ public class PlayerShip : MonoBehaviour
             }
 
 
-			Rigidbody2D body = GetComponent<Rigidbody2D>(); Destroy(body);
+			Destroy(GetComponent<Rigidbody2D>());
 
 			SpriteRenderer[] sprites = visual.GetComponentsInChildren<SpriteRenderer>(true);
 			
@@ -136,8 +136,6 @@ public class PlayerShip : MonoBehaviour
 			else if (!ps.gameObject.activeSelf)
 				ps.gameObject.SetActive(true);
 
-			var main = ps.main;
-			var color = main.startColor;
 			var col = ps.startColor;
 			col.a = alpha;
 			ps.startColor = col;
@@ -145,9 +143,9 @@ public class PlayerShip : MonoBehaviour
 
 		var trails = GetComponentsInChildren<PlayerTrailFire>();
 
-		foreach (var ps in trails)
+		foreach (var trail in trails)
 		{
-			ps.mainColor.a = alpha;
+			trail.mainColor.a = alpha;
 		}
 	}
 
@@ -169,8 +167,8 @@ public class PlayerShip : MonoBehaviour
 
 			// Visible while the fractional part exceeds 0.5. Visibility is forced back on at the
 			// end.
-			bool blink = (blinkTime - (int)blinkTime > .5f);
-			visual.SetActive(blink);
+			bool visible = (blinkTime - (int)blinkTime > .5f);
+			visual.SetActive(visible);
 
 			if (blinkTime <= 0f)
 				visual.SetActive(true);

@@ -69,7 +69,7 @@ public class PunPlayer : MonoBehaviour, IPunCallbacks
         opts.CustomRoomPropertiesForLobby = new string[] { "level" };
 
         // Matches only rooms whose "level" is "1" and whose max players is 2.
-        PhotonNetwork.JoinRandomRoom(opts.CustomRoomProperties, 2);
+        PhotonNetwork.JoinRandomRoom(opts.CustomRoomProperties, opts.MaxPlayers);
 
         while (waitRandomRoom)
             yield return null;

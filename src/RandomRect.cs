@@ -58,7 +58,7 @@ public class RandomRect : MonoBehaviour
     /// On overlap, moves the quad above the overlapped one plus a random gap of 0 to 1, then
     /// rechecks, for up to 1000 tries.
     /// </summary>
-    public void GetQuad(Vector3 pos, Vector3 scale)
+    public void AddQuad(Vector3 pos, Vector3 scale)
     {
         var quad = Quad.RectFromPosScale(pos, scale);
 
@@ -99,7 +99,7 @@ public class RandomRect : MonoBehaviour
             var pos = Vector3.zero;
             pos.x = Random.value * 10f;
             pos.y = Random.value * 1f;
-            GetQuad(pos, Vector3.one);
+            AddQuad(pos, Vector3.one);
         }
         Random.state = state;
     }

@@ -554,34 +554,34 @@ public class UFO : Entity
 	void UpdateBounceMovement()
 	{
 		var p = transform.position;
-		var d1 = Game.GetDistanceToScreenSide();
-		var d2 = Game.GetDistanceToScreenTop();
-		var d3 = PlayerShip.I.transform.position.y;
+		var sideLimit = Game.GetDistanceToScreenSide();
+		var topLimit = Game.GetDistanceToScreenTop();
+		var floorY = PlayerShip.I.transform.position.y;
 
 		// Side and top limits are pulled in by 10% of the distance to the top.
-		var delta = d2 * 0.1f;
-		d2 -= delta;
-		d1 -= delta;
+		var delta = topLimit * 0.1f;
+		topLimit -= delta;
+		sideLimit -= delta;
 
 		var oldDirection = dir;
 
-		if (p.y > d2)
+		if (p.y > topLimit)
 		{
 			dir.y = -Mathf.Abs(dir.y);
 		}
 		
 		// The player ship's height is the floor of the bounce.
-		if  (p.y < d3)
+		if  (p.y < floorY)
 		{
 			dir.y = Mathf.Abs(dir.y);
 		}
 		
-		if (p.x > d1)
+		if (p.x > sideLimit)
 		{
 			dir.x = -Mathf.Abs(dir.x);
 		}
 		
-		if (p.x < -d1)
+		if (p.x < -sideLimit)
 		{
 			dir.x = Mathf.Abs(dir.x);
 		}
@@ -592,9 +592,7 @@ public class UFO : Entity
 		}
 
 		// Moves at 6 units per second along the normalized direction.
-		var nextPos = dir * Time.deltaTime * 6;
-				
-		p += nextPos;
+		p += dir * Time.deltaTime * 6;
 		
 		transform.position = p;
 	}

@@ -64,7 +64,7 @@ public class UFOChild : MonoBehaviour
 			dir = Vector3.Lerp(dir, tendToDir, Time.deltaTime);
 			
 			// Speed grows by 3 units a second, each second, and moves the drone by frame time, so it
-			// flies alike at any frame rate, as 0.1 a frame did at 30 frames a second.
+			// flies alike at any frame rate.
 			speed += Time.deltaTime * 3f;
 			
 			pos += dir * speed * Time.deltaTime;

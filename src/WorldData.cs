@@ -44,6 +44,6 @@ public class WorldData : ScriptableObject
 	{
 		if (planets.Length == 0)
 			return null;
-		return (GameObject)Instantiate(planets[Random.Range(0, planets.Length)], pos, Quaternion.identity);
+		return Instantiate(planets[Random.Range(0, planets.Length)], pos, Quaternion.identity);
 	}
 }

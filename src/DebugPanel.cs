@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Class DebugPanel lives in Debug.cs. Its name keeps UnityEngine.Debug usable.
+/// Developer panel: data reset, frame cap, ship mode, cheat, test ads and the mega deal.
 /// </summary>
 public class DebugPanel : UIInitDisabled
 {
@@ -43,8 +43,8 @@ public class DebugPanel : UIInitDisabled
 		// Static, so the value survives the scene reload below. DestroyOnShipMode objects compare
 		// against it in the new scene.
 		shipMode = mode;
-		int ln = UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex;
-		UnityEngine.SceneManagement.SceneManager.LoadScene(ln, UnityEngine.SceneManagement.LoadSceneMode.Single);
+		int sceneIndex = UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex;
+		UnityEngine.SceneManagement.SceneManager.LoadScene(sceneIndex, UnityEngine.SceneManagement.LoadSceneMode.Single);
 	}
 	public void ShowBanner()
 	{

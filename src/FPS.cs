@@ -20,13 +20,13 @@ public class FPS : MonoBehaviour
 	}
 	
 	void OnGUI() {
-		int sw = Screen.width/2;
-		int sh = Screen.height-100;
+		int x = Screen.width/2;
+		int y = Screen.height-100;
 		GUI.color = Color.black;
 		// Black first, then white offset by one pixel, which gives a drop shadow.
-		GUI.Label(new Rect(sw, sh, 200, 30), fpsText);
+		GUI.Label(new Rect(x, y, 200, 30), fpsText);
 		GUI.color = Color.white;
-		GUI.Label(new Rect(sw+1, sh+1, 200, 30), fpsText);
+		GUI.Label(new Rect(x+1, y+1, 200, 30), fpsText);
 	}
 	
 	// Update is called once per frame

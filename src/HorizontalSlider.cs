@@ -61,9 +61,9 @@ public class HorizontalSlider : MonoBehaviour
     var item = go.GetComponent<HSItem>();
     item.Init(data);
     items.Add(item);
-    var go2 = Util.Clone(markerSource);
-    go2.SetActive(true);
-    markers.Add(go2.transform as RectTransform);
+    var marker = Util.Clone(markerSource);
+    marker.SetActive(true);
+    markers.Add(marker.transform as RectTransform);
     // Selects the new item without raising OnCurrentItemChanged.
     if (scrollToIt)
       currentItem = items.Count - 1;
@@ -138,7 +138,7 @@ public class HorizontalSlider : MonoBehaviour
   public IEnumerator FadeOut()
   {
     // Collected before UpperPanel's element is added, so the wait also covers the panel hiding.
-    List<UIElement> elems = transform.GetComponentsInChildren<UIElement>().Cast<UIElement>().ToList();
+    List<UIElement> elems = transform.GetComponentsInChildren<UIElement>().ToList();
     if (UpperPanel.I != null)
     {
       elems.Add(UpperPanel.I.element);

@@ -10,8 +10,7 @@ public class MenuContainer : MonoBehaviour
 {
   void Awake()
   {
-    var menus = GetComponentsInChildren<UIMenu>();
-    foreach (var i in menus)
-      i.Init();
+    foreach (var menu in GetComponentsInChildren<UIMenu>())
+      menu.Init();
   }
 }

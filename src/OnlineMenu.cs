@@ -43,7 +43,7 @@ public class OnlineMenu : UIMenuSlider
 	{
 		foreach (HSItem it in slider.items)
 		{
-			((UIHSPlanet)it.planet).Refresh();
+			it.planet.Refresh();
 		}
 
 		ShareWindow.I.Show();

@@ -31,9 +31,9 @@ public class PlanetsMenu : UIMenuSlider
 
   public override void Refresh()
   {
-    foreach (var i in slider.items)
+    foreach (var item in slider.items)
     {
-      i.planet.Refresh();
+      item.planet.Refresh();
     }
     // Every open of this menu also tries to show ShareWindow.
     ShareWindow.I.Show();

@@ -30,9 +30,9 @@ public class ShipsMenu : UIMenuSlider
   public override void Refresh()
   {
     // Runs on every open so each card reflects the current ship state.
-    foreach (var i in slider.items)
+    foreach (var item in slider.items)
     {
-      i.ship.UpdateState();
+      item.ship.UpdateState();
     }
   }
 }

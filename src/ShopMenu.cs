@@ -5,10 +5,8 @@ using UnityEngine;
 
 public class ShopMenu : UIMenuSlider
 {
-    // Fields
     public static ShopMenu I;
 
-    // Methods
     public void TryShow()
     {
         // Check internet

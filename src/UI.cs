@@ -66,9 +66,9 @@ public class UI : MonoBehaviour
 
         // The true argument includes inactive children, so disabled windows still run Init and
         // register their instances.
-        UIInitDisabled[] enabledObjects = GetComponentsInChildren<UIInitDisabled>(true);
+        UIInitDisabled[] comps = GetComponentsInChildren<UIInitDisabled>(true);
 
-        foreach (var x in enabledObjects)
+        foreach (var x in comps)
         {
             x.Init();
         }

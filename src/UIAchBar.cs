@@ -35,10 +35,10 @@ public class UIAchBar : MonoBehaviour
         fill.gameObject.SetActive(d > 0);
 
         d = Mathf.Clamp01(d);
-        Vector2 uv = fill.rectTransform.sizeDelta;
-        uv.x = Mathf.Max(minWidth, d * maxWidth);
+        Vector2 size = fill.rectTransform.sizeDelta;
+        size.x = Mathf.Max(minWidth, d * maxWidth);
 
-        fill.rectTransform.sizeDelta = uv;
+        fill.rectTransform.sizeDelta = size;
     }
 
     void Update()

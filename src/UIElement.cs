@@ -274,9 +274,9 @@ public class UIElement : MonoBehaviour
     /// <summary>
     /// Both overloads throw on a null element.
     /// </summary>
-    public static bool IsAnyAnimating(UIElement[] array)
+    public static bool IsAnyAnimating(UIElement[] elements)
     {
-        foreach (var x in array)
+        foreach (var x in elements)
         {
             if (x.animating) return true;
         }
@@ -284,9 +284,9 @@ public class UIElement : MonoBehaviour
         return false;
     }
 
-    public static bool IsAnyAnimating(List<UIElement> array)
+    public static bool IsAnyAnimating(List<UIElement> elements)
     {
-        foreach (var x in array)
+        foreach (var x in elements)
         {
             if (x.animating) return true;
         }

@@ -88,9 +88,8 @@ public class UIHSShopItem : MonoBehaviour {
 		switch (result) {
 			case ShowResult.Finished:
 				Debug.Log("The ad was successfully shown.");
-					var now = DateNow();
-					lastViewDate = now;
-					UpdateState();
+				lastViewDate = DateNow();
+				UpdateState();
 
 				UI.OnCoinsPurchased(data.coins);
 

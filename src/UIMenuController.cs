@@ -61,14 +61,14 @@ public class UIMenuController : MonoBehaviour {
 			return;
 		}
 		if (history.Count > 0) {
-			int num = history.Count-1;
-			outMenu = history[num];
-			history.RemoveAt(num);
+			int index = history.Count-1;
+			outMenu = history[index];
+			history.RemoveAt(index);
 
 			if (history.Count > 0) {
-				// num now points at the new top, which stays in the history.
-				num--;
-				inMenu = history[num];
+				// index now points at the new top, which stays in the history.
+				index--;
+				inMenu = history[index];
 			}
 		}
 	}
